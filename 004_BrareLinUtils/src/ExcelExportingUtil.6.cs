@@ -1,0 +1,406 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using DevExpress.Data.Filtering;
+using DevExpress.Spreadsheet;
+using System.Data;
+using System.Globalization;
+using DevExpress.Spreadsheet.Export;
+using SolleRio.DataModel;
+
+namespace BrareLin.Utils
+{
+    public partial class ExcelExportingUtil
+    {
+        /// <summary>
+        /// Builds a DataTable from the used range of the named sheet, with the first row taken as
+        /// column headers. Each array names the columns to retype. A null or empty array leaves
+        /// those columns as created. A name that matches no header makes the column lookup return
+        /// null and throws.
+        /// </summary>
+        private static DataTable ReadWorksheet(
+            Workbook workbook, 
+            string sheetName, 
+            string[] column_guid_names, 
+            string[] column_boolean_names,
+            string[] column_integer_names,
+            string[] column_decimal_names, 
+            string[] column_datetime_names, 
+            string[] column_long_names)
+        {
+            DataTable dataTable = null;
+
+            // A missing sheet returns null, not an empty table, so callers must check for null.
+            if (!workbook.Worksheets.Contains(sheetName))
+                return null;
+
+            var worksheet = workbook.Worksheets[sheetName];
+            var usedRange = worksheet.GetUsedRange();
+            // The table is created with column types inferred from the cells. The loops below
+            // override them before any rows are exported.
+            dataTable = worksheet.CreateDataTable(usedRange, true);
+
+            if (column_guid_names != null && column_guid_names.Length > 0){
+                for (var i = 0; i < column_guid_names.Length; i++)
+                {
+                    // Guid columns are kept as strings, and GuidConverter writes the cell text
+                    // unchanged instead of parsing it.
+                    dataTable.Columns[column_guid_names[i]].DataType = typeof(string);
+                }
+            }
+
+            if (column_boolean_names != null && column_boolean_names.Length > 0)
+            {
+                for (var i = 0; i < column_boolean_names.Length; i++)
+                {
+                    dataTable.Columns[column_boolean_names[i]].DataType = typeof(bool);
+                }
+            }
+
+            if (column_integer_names != null && column_integer_names.Length > 0)
+            {
+                for (var i = 0; i < column_integer_names.Length; i++)
+                {
+                    dataTable.Columns[column_integer_names[i]].DataType = typeof(Int32);
+                }
+            }
+
+            if (column_decimal_names != null && column_decimal_names.Length > 0)
+            {
+                for (var i = 0; i < column_decimal_names.Length; i++)
+                {
+                    dataTable.Columns[column_decimal_names[i]].DataType = typeof(decimal);
+                }
+            }
+
+            if (column_datetime_names != null && column_datetime_names.Length > 0)
+            {
+                for (var i = 0; i < column_datetime_names.Length; i++)
+                {
+                    dataTable.Columns[column_datetime_names[i]].DataType = typeof(DateTime);
+                }
+            }
+
+            if (column_long_names != null && column_long_names.Length > 0)
+            {
+                for (var i = 0; i < column_long_names.Length; i++)
+                {
+                    dataTable.Columns[column_long_names[i]].DataType = typeof(Int64);
+                }
+            }
+
+            // The column types must be set before this exporter is created. The converters must be
+            // registered before Export, because they are looked up by column name as each cell is
+            // converted.
+            DataTableExporter exporter = worksheet.CreateDataTableExporter(usedRange, dataTable, true);
+            if (column_guid_names != null && column_guid_names.Length > 0) {
+                // One converter instance serves every column of its type, since none of them keeps
+                // state between cells.
+                var converter = new GuidConverter();
+                for (var i = 0; i < column_guid_names.Length; i++)
+                {
+                    exporter.Options.CustomConverters.Add(column_guid_names[i], converter);
+                }
+            }
+
+            if (column_boolean_names != null && column_boolean_names.Length > 0)
+            {
+                var converter = new BooleanConverter();
+                for (var i = 0; i < column_boolean_names.Length; i++)
+                {
+                    exporter.Options.CustomConverters.Add(column_boolean_names[i], converter);
+                }
+            }
+
+            if (column_integer_names != null && column_integer_names.Length > 0)
+            {
+                var converter = new IntegerConverter();
+                for (var i = 0; i < column_integer_names.Length; i++)
+                {
+                    exporter.Options.CustomConverters.Add(column_integer_names[i], converter);
+                }
+            }
+
+            if (column_decimal_names != null && column_decimal_names.Length > 0)
+            {
+                var converter = new DecimalConverter();
+                for (var i = 0; i < column_decimal_names.Length; i++)
+                {
+                    exporter.Options.CustomConverters.Add(column_decimal_names[i], converter);
+                }
+            }
+
+            if (column_datetime_names != null && column_datetime_names.Length > 0)
+            {
+                var converter = new DateTimeConverter();
+                for (var i = 0; i < column_datetime_names.Length; i++)
+                {
+                    exporter.Options.CustomConverters.Add(column_datetime_names[i], converter);
+                }
+            }
+
+            if (column_long_names != null && column_long_names.Length > 0)
+            {
+                var converter = new LongConverter();
+                for (var i = 0; i < column_long_names.Length; i++)
+                {
+                    exporter.Options.CustomConverters.Add(column_long_names[i], converter);
+                }
+            }
+
+            // Fills the table's rows. Every converter below returns Success, so a cell that fails
+            // to convert becomes a default value and never stops the export.
+            exporter.Export();
+
+            return dataTable;
+        }
+
+        #region Custom Converters
+        /// <summary>
+        /// Error and empty cells become string.Empty instead of DBNull, so the column never holds
+        /// nulls.
+        /// </summary>
+        private class GuidConverter : ICellValueToColumnTypeConverter
+        {
+            public bool SkipErrorValues { get; set; }
+
+            public CellValue EmptyCellValue { get; set; }
+
+            public ConversionResult Convert(Cell readOnlyCell, CellValue cellValue, Type dataColumnType, out object result)
+            {
+                result = DBNull.Value;
+                ConversionResult conversionResult = ConversionResult.Success;
+
+                if (cellValue.IsError)
+                {
+                    result = string.Empty;
+                    return conversionResult;
+                }
+
+                if (cellValue.IsEmpty)
+                {
+                    result = string.Empty;
+                }
+                else
+                {
+                    // A cell that is not empty can still have empty text, for example a number
+                    // cell, whose TextValue is empty. Such a cell also becomes string.Empty.
+                    if (cellValue.TextValue.IsEmpty())
+                        result = string.Empty;
+                    else
+                        result = cellValue.TextValue;
+                }
+
+                return conversionResult;
+            }
+        }
+        /// <summary>
+        /// Error cells give false. Empty cells fall through to the text check, which also gives
+        /// false, so the IsEmpty branch is overwritten and has no effect.
+        /// </summary>
+        private class BooleanConverter : ICellValueToColumnTypeConverter
+        {
+            public bool SkipErrorValues { get; set; }
+
+            public CellValue EmptyCellValue { get; set; }
+
+            public ConversionResult Convert(Cell readOnlyCell, CellValue cellValue, Type dataColumnType, out object result)
+            {
+                result = DBNull.Value;
+                ConversionResult conversionResult = ConversionResult.Success;
+
+                if (cellValue.IsError)
+                {
+                    result = false;
+                    return conversionResult;
+                }
+
+                if (cellValue.IsEmpty)
+                {
+                    result = false;
+                }
+
+                // A cell with a real boolean value has no text and so also lands here as false.
+                // Only cells with non-empty text reach BooleanValue.
+                if (cellValue.TextValue.IsEmpty())
+                {
+                    result = false;
+                }
+                else
+                {
+                    result = cellValue.BooleanValue;
+                }
+
+                return conversionResult;
+            }
+        }
+        /// <summary>
+        /// Error, empty and textless cells all map to 0, so a missing value and a real 0 look the
+        /// same.
+        /// </summary>
+        private class IntegerConverter : ICellValueToColumnTypeConverter
+        {
+            public bool SkipErrorValues { get; set; }
+
+            public CellValue EmptyCellValue { get; set; }
+
+            public ConversionResult Convert(Cell readOnlyCell, CellValue cellValue, Type dataColumnType, out object result)
+            {
+                result = DBNull.Value;
+                ConversionResult conversionResult = ConversionResult.Success;
+
+                if (cellValue.IsError)
+                {
+                    result = 0;
+                    return conversionResult;
+                }
+
+                if (cellValue.IsEmpty)
+                {
+                    result = 0;
+                }
+
+                if (cellValue.TextValue.IsEmpty())
+                {
+                    result = 0;
+                }
+                else
+                {
+                    // Convert.ToInt32 rounds to the nearest even number, so 2.5 gives 2 and 3.5
+                    // gives 4. A value outside the Int32 range throws OverflowException. A text
+                    // cell has NumericValue 0, so it gives 0.
+                    result = System.Convert.ToInt32(cellValue.NumericValue);
+                }
+
+                return conversionResult;
+            }
+        }
+        /// <summary>
+        /// Same rules as IntegerConverter, with the value stored as decimal.
+        /// </summary>
+        private class DecimalConverter : ICellValueToColumnTypeConverter
+        {
+            public bool SkipErrorValues { get; set; }
+
+            public CellValue EmptyCellValue { get; set; }
+
+            public ConversionResult Convert(Cell readOnlyCell, CellValue cellValue, Type dataColumnType, out object result)
+            {
+                result = DBNull.Value;
+                ConversionResult conversionResult = ConversionResult.Success;
+
+                if (cellValue.IsError)
+                {
+                    result = 0;
+                    return conversionResult;
+                }
+
+                if (cellValue.IsEmpty)
+                {
+                    result = 0;
+                }
+
+                if (cellValue.TextValue.IsEmpty())
+                {
+                    result = 0;
+                }
+                else
+                {
+                    // Convert.ToDecimal of a double keeps at most 15 significant digits, so 0.1
+                    // becomes exactly 0.1m.
+                    result = System.Convert.ToDecimal(cellValue.NumericValue);
+                }
+
+                return conversionResult;
+            }
+        }
+        /// <summary>
+        /// Same rules as IntegerConverter, with Int64 rounding. Doubles beyond the Int64 range
+        /// throw.
+        /// </summary>
+        private class LongConverter : ICellValueToColumnTypeConverter
+        {
+            public bool SkipErrorValues { get; set; }
+
+            public CellValue EmptyCellValue { get; set; }
+
+            public ConversionResult Convert(Cell readOnlyCell, CellValue cellValue, Type dataColumnType, out object result)
+            {
+                result = DBNull.Value;
+                ConversionResult conversionResult = ConversionResult.Success;
+
+                if (cellValue.IsError)
+                {
+                    result = 0;
+                    return conversionResult;
+                }
+
+                if (cellValue.IsEmpty)
+                {
+                    result = 0;
+                }
+
+                if (cellValue.TextValue.IsEmpty())
+                {
+                    result = 0;
+                }
+                else
+                {
+                    // Convert.ToInt64 rounds to the nearest even number, so 7.5 gives 8.
+                    result = System.Convert.ToInt64(cellValue.NumericValue);
+                }
+
+                return conversionResult;
+            }
+        }
+        /// <summary>
+        /// Error, empty and textless cells give DateTime.MinValue, not DBNull.
+        /// </summary>
+        private class DateTimeConverter : ICellValueToColumnTypeConverter
+        {
+            public bool SkipErrorValues { get; set; }
+
+            public CellValue EmptyCellValue { get; set; }
+
+            public ConversionResult Convert(Cell readOnlyCell, CellValue cellValue, Type dataColumnType, out object result)
+            {
+                result = DBNull.Value;
+                ConversionResult conversionResult = ConversionResult.Success;
+
+                if (cellValue.IsError)
+                {
+                    result = DateTime.MinValue;
+                    return conversionResult;
+                }
+
+                if (cellValue.IsEmpty)
+                {
+                    result = DateTime.MinValue;
+                }
+
+                // Date cells that hold a number rather than text have an empty TextValue, so they
+                // also give MinValue here.
+                if (cellValue.TextValue.IsEmpty())
+                {
+                    result = DateTime.MinValue;
+                }
+                else
+                {
+                    DateTime dateTime;
+                    // The return value of TryParse is ignored. Text that cannot be parsed leaves
+                    // dateTime at default(DateTime), which is MinValue, so a failed parse looks
+                    // the same as an empty cell. Parsing uses the invariant culture, so
+                    // "03/04/2020" is read as March 4.
+                    DateTime.TryParse(cellValue.TextValue, CultureInfo.InvariantCulture, DateTimeStyles.None, out dateTime);
+
+                    result = dateTime;
+                }
+
+                return conversionResult;
+            }
+        }
+        #endregion
+
+
+    }
+}
