@@ -6,6 +6,7 @@ using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Auth;
 using Microsoft.WindowsAzure.Storage.RetryPolicies;
 using NLog;
+using LogLevel = NLog.LogLevel;
 using BrareLin.Utils.Storage;
 using Microsoft.WindowsAzure.Storage.Table;
 
