@@ -1,5 +1,4 @@
 using EvteTro.Repository;
-using EvteTro.Repository.Contracts;
 using System;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;

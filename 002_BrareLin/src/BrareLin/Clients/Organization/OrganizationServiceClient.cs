@@ -247,15 +247,15 @@ namespace BrareLin.Clients.Organization {
         }
         
         public void ChangeTraceId(string traceId) {
-            Functions.WcfUtility.UpsertMessageHeader<OrganizationServiceClient, IOrganizationService>(this, "TraceCorrelationId", "http://cloud.vendor.example/sollerio", traceId);
+            WcfUtility.UpsertMessageHeader<OrganizationServiceClient, IOrganizationService>(this, "TraceCorrelationId", "http://cloud.vendor.example/sollerio", traceId);
         }
         
         public void ChangeApplication(string application) {
-            Functions.WcfUtility.UpsertMessageHeader<OrganizationServiceClient, IOrganizationService>(this, "TraceSourceApplication", "http://cloud.vendor.example/sollerio", application);
+            WcfUtility.UpsertMessageHeader<OrganizationServiceClient, IOrganizationService>(this, "TraceSourceApplication", "http://cloud.vendor.example/sollerio", application);
         }
         
         public void ChangeOrganizationId(string organizationId) {
-            Functions.WcfUtility.UpsertMessageHeader<OrganizationServiceClient, IOrganizationService>(this, "OrganizationId", "http://cloud.vendor.example/sollerio", organizationId);
+            WcfUtility.UpsertMessageHeader<OrganizationServiceClient, IOrganizationService>(this, "OrganizationId", "http://cloud.vendor.example/sollerio", organizationId);
         }
     }
 }

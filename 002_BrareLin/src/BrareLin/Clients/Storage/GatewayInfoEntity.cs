@@ -1,5 +1,3 @@
-using BrareLin.Utils.Text;
-using BrareLin.Utils.Http;
 using Microsoft.WindowsAzure.Storage.Table;
 using System;
 using BrareLin.Clients.Organization;

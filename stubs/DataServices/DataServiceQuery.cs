@@ -1,0 +1,151 @@
+// Stand-in for the WCF Data Services 5 client query (OData V3, not served for .NET Framework
+// here). A query names an entity set or service operation with its options; LINQ operators on it
+// stay DataServiceQuery objects and are run with LINQ to Objects over what the service answers.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+
+namespace System.Data.Services.Client
+{
+    public class DataServiceQuery<TElement> : IOrderedQueryable<TElement>
+    {
+        private readonly DataServiceQueryProvider provider;
+
+        internal DataServiceQuery(DataServiceContext context, string name, IDictionary<string, string> options, IEnumerable<string> expands)
+        {
+            provider = new DataServiceQueryProvider(context, name, options, expands.ToList(), typeof(TElement));
+            Expression = Expression.Constant(this);
+        }
+
+        internal DataServiceQuery(DataServiceQueryProvider provider, Expression expression)
+        {
+            this.provider = provider;
+            Expression = expression;
+        }
+
+        public Expression Expression { get; }
+
+        public Type ElementType => typeof(TElement);
+
+        public IQueryProvider Provider => provider;
+
+        public Uri RequestUri => provider.RequestUri;
+
+        public DataServiceQuery<TElement> AddQueryOption(string name, object value)
+        {
+            var options = new Dictionary<string, string>(provider.Options) { [name] = Convert.ToString(value) };
+            return new DataServiceQuery<TElement>(provider.Context, provider.Name, options, provider.Expands);
+        }
+
+        public DataServiceQuery<TElement> Expand(string path)
+        {
+            return new DataServiceQuery<TElement>(provider.Context, provider.Name, provider.Options,
+                provider.Expands.Concat(path.Split(',')));
+        }
+
+        public IEnumerator<TElement> GetEnumerator()
+        {
+            return provider.Execute<IEnumerable<TElement>>(Expression).GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        public override string ToString()
+        {
+            return RequestUri.ToString();
+        }
+    }
+
+    internal class DataServiceQueryProvider : IQueryProvider
+    {
+        private readonly Type rootType;
+
+        public DataServiceQueryProvider(DataServiceContext context, string name, IDictionary<string, string> options, List<string> expands, Type rootType)
+        {
+            Context = context;
+            Name = name;
+            Options = options;
+            Expands = expands;
+            this.rootType = rootType;
+        }
+
+        public DataServiceContext Context { get; }
+
+        public string Name { get; }
+
+        public IDictionary<string, string> Options { get; }
+
+        public List<string> Expands { get; }
+
+        public Uri RequestUri
+        {
+            get
+            {
+                var query = Options.Select(o => o.Key + "=" + o.Value).ToList();
+                if (Expands.Count > 0)
+                    query.Add("$expand=" + string.Join(",", Expands));
+                return new Uri(Context.BaseUri, Name + (query.Count > 0 ? "?" + string.Join("&", query) : ""));
+            }
+        }
+
+        public IQueryable<T> CreateQuery<T>(Expression expression)
+        {
+            return new DataServiceQuery<T>(this, expression);
+        }
+
+        public IQueryable CreateQuery(Expression expression)
+        {
+            var elementType = expression.Type.GetInterfaces().Concat(new[] { expression.Type })
+                .First(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>)).GetGenericArguments()[0];
+            return (IQueryable)Activator.CreateInstance(typeof(DataServiceQuery<>).MakeGenericType(elementType),
+                Reflection.BindingFlags.NonPublic | Reflection.BindingFlags.Instance, null, new object[] { this, expression }, null);
+        }
+
+        /// <summary>
+        /// Asks the service for the root set, then runs the expression over the answer.
+        /// </summary>
+        public TResult Execute<TResult>(Expression expression)
+        {
+            var fetch = typeof(DataServiceContext).GetMethod("Fetch", Reflection.BindingFlags.NonPublic | Reflection.BindingFlags.Instance)
+                .MakeGenericMethod(rootType);
+            var results = (IEnumerable)fetch.Invoke(Context, new object[] { Name, Options, Expands, RequestUri });
+            var source = Queryable.AsQueryable(results);
+            var rewritten = new RootReplacer(this, source).Visit(expression);
+            if (rewritten is ConstantExpression)
+                return (TResult)source;
+            IQueryProvider objects = (IQueryProvider)source.Provider;
+            return typeof(IEnumerable).IsAssignableFrom(typeof(TResult)) && rewritten.Type != typeof(string)
+                ? (TResult)objects.CreateQuery(rewritten)
+                : objects.Execute<TResult>(rewritten);
+        }
+
+        public object Execute(Expression expression)
+        {
+            return Execute<object>(expression);
+        }
+
+        private class RootReplacer : ExpressionVisitor
+        {
+            private readonly DataServiceQueryProvider root;
+            private readonly IQueryable source;
+
+            public RootReplacer(DataServiceQueryProvider root, IQueryable source)
+            {
+                this.root = root;
+                this.source = source;
+            }
+
+            protected override Expression VisitConstant(ConstantExpression node)
+            {
+                var query = node.Value as IQueryable;
+                if (query != null && query.Provider == root)
+                    return Expression.Constant(source, typeof(IQueryable<>).MakeGenericType(query.ElementType));
+                return node;
+            }
+        }
+    }
+}
