@@ -156,6 +156,7 @@ namespace System.Data.Services.Client
             SendingRequest2?.Invoke(this, new SendingRequest2EventArgs(new HttpWebRequestMessage(request)));
 
             var service = InMemoryDataService.Find(BaseUri);
+            service.Requests.Add(request);
             service.CheckRequest(request);
             var result = answer(service);
             ReceivingResponse?.Invoke(this, new ReceivingResponseEventArgs(new HeaderResponseMessage(service.ResponseHeaders(request))));

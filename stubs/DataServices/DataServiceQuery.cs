@@ -14,7 +14,8 @@ namespace System.Data.Services.Client
 
         internal DataServiceQuery(DataServiceContext context, string name, IDictionary<string, string> options, IEnumerable<string> expands)
         {
-            provider = new DataServiceQueryProvider(context, name, options, expands.ToList(), typeof(TElement));
+            provider = new DataServiceQueryProvider(context, name, options, expands.ToList(),
+                p => context.Fetch<TElement>(p.Name, p.Options, p.Expands, p.RequestUri));
             Expression = Expression.Constant(this);
         }
 
@@ -62,15 +63,15 @@ namespace System.Data.Services.Client
 
     internal class DataServiceQueryProvider : IQueryProvider
     {
-        private readonly Type rootType;
+        private readonly Func<DataServiceQueryProvider, IEnumerable> fetch;
 
-        public DataServiceQueryProvider(DataServiceContext context, string name, IDictionary<string, string> options, List<string> expands, Type rootType)
+        public DataServiceQueryProvider(DataServiceContext context, string name, IDictionary<string, string> options, List<string> expands, Func<DataServiceQueryProvider, IEnumerable> fetch)
         {
             Context = context;
             Name = name;
             Options = options;
             Expands = expands;
-            this.rootType = rootType;
+            this.fetch = fetch;
         }
 
         public DataServiceContext Context { get; }
@@ -110,10 +111,7 @@ namespace System.Data.Services.Client
         /// </summary>
         public TResult Execute<TResult>(Expression expression)
         {
-            var fetch = typeof(DataServiceContext).GetMethod("Fetch", Reflection.BindingFlags.NonPublic | Reflection.BindingFlags.Instance)
-                .MakeGenericMethod(rootType);
-            var results = (IEnumerable)fetch.Invoke(Context, new object[] { Name, Options, Expands, RequestUri });
-            var source = Queryable.AsQueryable(results);
+            var source = Queryable.AsQueryable(fetch(this));
             var rewritten = new RootReplacer(this, source).Visit(expression);
             if (rewritten is ConstantExpression)
                 return (TResult)source;

@@ -53,6 +53,11 @@ namespace System.Data.Services
         }
 
         /// <summary>
+        /// Every request the service was sent, as the client built it.
+        /// </summary>
+        public List<HttpWebRequest> Requests { get; } = new List<HttpWebRequest>();
+
+        /// <summary>
         /// Called for every request before it is answered; a service refuses it by throwing.
         /// </summary>
         public virtual void CheckRequest(HttpWebRequest request)

@@ -88,7 +88,7 @@ namespace Enterprise.Tests.Support
     /// </summary>
     public class AzuriteServer : LocalServer
     {
-        private const string AccountKey = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
+        public const string AccountKey = "Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==";
 
         public Microsoft.WindowsAzure.Storage.CloudStorageAccount Account { get; }
 

@@ -5,6 +5,10 @@ namespace EvteTro.Repository {
     [DataServiceKeyAttribute("Id")]
     public partial class Organization {
         public Guid Id { get; set; }
+        public string OrganizationName { get; set; }
+        public string Email { get; set; }
+        public DateTime ValidFrom { get; set; }
+        public DateTime ValidTo { get; set; }
     }
 
     [DataServiceKeyAttribute("Id")]
@@ -20,6 +24,15 @@ namespace EvteTro.Repository {
     [DataServiceKeyAttribute("Id")]
     public partial class User {
         public Guid Id { get; set; }
+        public Guid OrganizationId { get; set; }
+        public string Name { get; set; }
+        public string Email { get; set; }
+        public string ApplicationOwner { get; set; }
+        public string ApplicationUserId { get; set; }
+        public string EmployeeNumber { get; set; }
+        public DateTime ValidFrom { get; set; }
+        public DateTime ValidTo { get; set; }
+        public bool IsAdmin { get; set; }
     }
 
     [DataServiceKeyAttribute("Id")]
@@ -50,16 +63,31 @@ namespace EvteTro.Repository {
     [DataServiceKeyAttribute("Id")]
     public partial class MasterUser {
         public Guid Id { get; set; }
+        public string Name { get; set; }
+        public string Email { get; set; }
+        public DateTime ValidFrom { get; set; }
+        public DateTime ValidTo { get; set; }
+        public bool IsAdmin { get; set; }
     }
 
     [DataServiceKeyAttribute("Id")]
     public partial class Partner {
         public Guid Id { get; set; }
+        public string PartnerName { get; set; }
+        public string Email { get; set; }
+        public DateTime ValidFrom { get; set; }
+        public DateTime ValidTo { get; set; }
     }
 
     [DataServiceKeyAttribute("Id")]
     public partial class PartnerUser {
         public Guid Id { get; set; }
+        public Guid PartnerId { get; set; }
+        public string Name { get; set; }
+        public string Email { get; set; }
+        public DateTime ValidFrom { get; set; }
+        public DateTime ValidTo { get; set; }
+        public bool IsAdmin { get; set; }
     }
 
     [DataServiceKeyAttribute("Id")]

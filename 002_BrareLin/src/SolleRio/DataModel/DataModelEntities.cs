@@ -386,6 +386,11 @@ namespace SolleRio.DataModel
     public class ArchivedDocument
     {
         public Guid Id { get; set; }
+        public string Name { get; set; }
+        public string FolderPath { get; set; }
+        public int FileTypeEnum { get; set; }
+        public DateTime Expires { get; set; }
+        public FileContent FileContent { get; set; }
     }
 
     public class DomainObjectExtension

@@ -2,7 +2,15 @@
 
 namespace SolleRio.DataModel {
     using System;
+    using System.Collections;
+    using System.Collections.Generic;
     using System.Data.Services.Client;
+    using System.IO;
+    using System.Linq;
+    using BrareLin.Clients.Organization;
+    using Microsoft.WindowsAzure.Storage;
+    using Microsoft.WindowsAzure.Storage.Auth;
+    using Microsoft.WindowsAzure.Storage.Blob;
     using System.Security.Cryptography.X509Certificates;
     
     public partial class SolleRioDataModel : System.Data.Services.Client.DataServiceContext
@@ -478,6 +486,142 @@ namespace SolleRio.DataModel {
                     httpWebRequestMessage.SetHeader("TraceSourceApplication", TraceSourceApplication);
                 }
             }
+        }
+
+        /// <summary>
+        /// The organization's storage account, from the service operation GetStorageAccount; null
+        /// when none is configured.
+        /// </summary>
+        public StorageAccountInfo GetStorageAccount()
+        {
+            return base.CreateQuery<StorageAccountInfo>("GetStorageAccount").FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Reads the image's blob: the first segment of BlobFullName names the container, the rest
+        /// the blob.
+        /// </summary>
+        public byte[] DownloadImage(ClassicStorageAccountImage image, StorageAccountInfo storageAccount)
+        {
+            var path = image.BlobFullName.TrimStart('/');
+            int slash = path.IndexOf('/');
+            var blob = CreateBlobClient(storageAccount).GetContainerReference(path.Substring(0, slash))
+                .GetBlockBlobReference(path.Substring(slash + 1));
+            using (var stream = new MemoryStream())
+            {
+                blob.DownloadToStream(stream);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Uploads each request's content to the images container, under its folder path, and adds
+        /// the ClassicStorageAccountImage for it, linked to the request's folder; the image is
+        /// handed back in the request and sent with the caller's next SaveChanges.
+        /// </summary>
+        public void CreateImage(StorageAccountInfo storageAccount, Image_CreateRequest[] requests)
+        {
+            var container = CreateBlobClient(storageAccount).GetContainerReference(ImagesContainerName);
+            container.CreateIfNotExists();
+            foreach (var request in requests)
+            {
+                var folderPath = (request.FolderPath ?? "").Trim('/');
+                var blobPath = folderPath.Length > 0 ? folderPath + "/" + request.BlobName : request.BlobName;
+                container.GetBlockBlobReference(blobPath).UploadFromByteArray(request.Content, 0, request.Content.Length);
+
+                var image = new ClassicStorageAccountImage
+                {
+                    Id = request.Id,
+                    Name = request.BlobName,
+                    BlobName = request.BlobName,
+                    BlobContainerName = folderPath.Length > 0 ? ImagesContainerName + "/" + folderPath : ImagesContainerName,
+                    BlobFullName = ImagesContainerName + "/" + blobPath,
+                    StorageAccountName = storageAccount.AccountName,
+                    Folder = request.Folder,
+                };
+                base.AddObject("Images", image);
+                if (request.Folder != null)
+                {
+                    base.SetLink(image, "Folder", request.Folder);
+                }
+                request.Image = image;
+            }
+        }
+
+        /// <summary>
+        /// Stores each request's content as a FileContent, creates the ArchivedDocument that links
+        /// it and hands the document back in the request.
+        /// </summary>
+        public void CreateArchivedDocument(ArchiveDocument_CreateRequest[] requests)
+        {
+            foreach (var request in requests)
+            {
+                var fileContent = new FileContent { FileName = request.BlobName, Content = request.Content };
+                var document = new ArchivedDocument
+                {
+                    Name = request.BlobName,
+                    FolderPath = request.FolderPath,
+                    FileTypeEnum = (int)request.FileTypeEnum,
+                    Expires = request.Expires,
+                    FileContent = fileContent,
+                };
+                base.AddObject("FileContents", fileContent);
+                base.AddObject("ArchivedDocuments", document);
+                base.SetLink(document, "FileContent", fileContent);
+                request.Document = document;
+            }
+            base.SaveChanges();
+        }
+
+        /// <summary>
+        /// The entities of the given type, from the entity set that holds it, as a List of that
+        /// type, with the navigation properties named by expandProperties loaded.
+        /// </summary>
+        public object GetEntityDataSet(Type entityType, IList<string> expandProperties)
+        {
+            var setProperty = GetType().GetProperties().FirstOrDefault(p => p.PropertyType.IsGenericType
+                && p.PropertyType.GetGenericTypeDefinition() == typeof(DataServiceQuery<>)
+                && p.PropertyType.GetGenericArguments()[0].IsAssignableFrom(entityType));
+            if (setProperty == null)
+            {
+                throw new ArgumentException("No entity set holds " + entityType.FullName, "entityType");
+            }
+            var query = setProperty.GetValue(this);
+            foreach (var expandProperty in expandProperties ?? new string[0])
+            {
+                query = setProperty.PropertyType.GetMethod("Expand", new[] { typeof(string) }).Invoke(query, new object[] { expandProperty });
+            }
+            var entities = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(entityType));
+            foreach (var entity in ((IEnumerable)query).Cast<object>().Where(entityType.IsInstanceOfType))
+            {
+                entities.Add(entity);
+            }
+            return entities;
+        }
+
+        /// <summary>
+        /// The type's full name from an assembly-qualified name ("Namespace.Type, Assembly, ..."):
+        /// the part before the first comma, or defaultTypeName when there is none.
+        /// </summary>
+        public static string ExtractEntityTypeName(string assemblyQualifiedName, string defaultTypeName)
+        {
+            var typeName = assemblyQualifiedName?.Split(',')[0].Trim();
+            return string.IsNullOrEmpty(typeName) ? defaultTypeName : typeName;
+        }
+
+        private const string ImagesContainerName = "images";
+
+        /// <summary>
+        /// The account's blob endpoint when it names one (such as a local emulator), else the
+        /// account's default https endpoint.
+        /// </summary>
+        private static CloudBlobClient CreateBlobClient(StorageAccountInfo storageAccount)
+        {
+            var credentials = new StorageCredentials(storageAccount.AccountName, storageAccount.AccountKey);
+            var account = string.IsNullOrEmpty(storageAccount.BlobEndpoint)
+                ? new CloudStorageAccount(credentials, true)
+                : new CloudStorageAccount(credentials, new Uri(storageAccount.BlobEndpoint), null, null, null);
+            return account.CreateCloudBlobClient();
         }
     }
 }

@@ -172,6 +172,11 @@ namespace BrareLin.Clients.Organization {
         public string AccountKey { get; set; }
         [DataMemberAttribute()]
         public string SASToken { get; set; }
+        /// <summary>
+        /// The blob endpoint, when the account is not reached at its default address.
+        /// </summary>
+        [DataMemberAttribute()]
+        public string BlobEndpoint { get; set; }
     }
 
     [DataContractAttribute()]
