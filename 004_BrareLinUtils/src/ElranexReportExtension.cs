@@ -4,7 +4,6 @@ using BrareLin.Utils;
 using System;
 using SolleRio.DataModel;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.Serialization;
 using DevExpress.DashboardCommon;
 using DevExpress.Data.Linq.Helpers;
 using System.IO.Compression;
@@ -17,7 +16,7 @@ namespace BrareLin.Utils
     /// </summary>
     public static class ElranexReportExtension
     {
-        public static byte[] ExecuteReport(this ElranexReport elranexReport, SolleRioDataModel dataService, ReportExportFormat reportFormat = ReportExportFormat.Native, byte[] sqliteDataSourceContent = null, Func<string, object> parameterValueFunc = null, object entityObject = null)
+        public static byte[] ExecuteReport(this ElranexReport elranexReport, SolleRioDataModel dataService, ReportExportFormat reportFormat = ReportExportFormat.PDF, byte[] sqliteDataSourceContent = null, Func<string, object> parameterValueFunc = null, object entityObject = null)
         {
             return ReportingUtil.ExecuteReport(elranexReport, dataService, reportFormat, sqliteDataSourceContent, parameterValueFunc, entityObject);
         }

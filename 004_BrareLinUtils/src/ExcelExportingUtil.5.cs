@@ -14,13 +14,8 @@ using BrareLin;
 using BrareLin.Utils;
 
 using DevExpress.Spreadsheet;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.BarCode;
 
 using BrareLin.Clients.Organization;
-using BrareLin.DataSources;
-using SolleRio.DataModel.Web.Admin;
-using SolleRio.DataModel.Web.Admin.ExportExcel;
 
 namespace BrareLin.Utils {
     public partial class ExcelExportingUtil {

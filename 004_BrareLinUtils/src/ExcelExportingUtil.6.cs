@@ -20,72 +20,72 @@ namespace BrareLin.Utils
         /// </summary>
         private static DataTable ReadWorksheet(
             Workbook workbook, 
-            string sheetName, 
-            string[] column_guid_names, 
-            string[] column_boolean_names,
-            string[] column_integer_names,
-            string[] column_decimal_names, 
-            string[] column_datetime_names, 
-            string[] column_long_names)
+            string worksheetName, 
+            string[] identifierFields = null, 
+            string[] boolFields = null,
+            string[] enumFields = null,
+            string[] decimalFields = null, 
+            string[] dateFields = null, 
+            string[] timespanFields = null)
         {
             DataTable dataTable = null;
 
             // A missing sheet returns null, not an empty table, so callers must check for null.
-            if (!workbook.Worksheets.Contains(sheetName))
+            if (!workbook.Worksheets.Contains(worksheetName))
                 return null;
 
-            var worksheet = workbook.Worksheets[sheetName];
+            var worksheet = workbook.Worksheets[worksheetName];
             var usedRange = worksheet.GetUsedRange();
             // The table is created with column types inferred from the cells. The loops below
             // override them before any rows are exported.
             dataTable = worksheet.CreateDataTable(usedRange, true);
 
-            if (column_guid_names != null && column_guid_names.Length > 0){
-                for (var i = 0; i < column_guid_names.Length; i++)
+            if (identifierFields != null && identifierFields.Length > 0){
+                for (var i = 0; i < identifierFields.Length; i++)
                 {
                     // Guid columns are kept as strings, and GuidConverter writes the cell text
                     // unchanged instead of parsing it.
-                    dataTable.Columns[column_guid_names[i]].DataType = typeof(string);
+                    dataTable.Columns[identifierFields[i]].DataType = typeof(string);
                 }
             }
 
-            if (column_boolean_names != null && column_boolean_names.Length > 0)
+            if (boolFields != null && boolFields.Length > 0)
             {
-                for (var i = 0; i < column_boolean_names.Length; i++)
+                for (var i = 0; i < boolFields.Length; i++)
                 {
-                    dataTable.Columns[column_boolean_names[i]].DataType = typeof(bool);
+                    dataTable.Columns[boolFields[i]].DataType = typeof(bool);
                 }
             }
 
-            if (column_integer_names != null && column_integer_names.Length > 0)
+            if (enumFields != null && enumFields.Length > 0)
             {
-                for (var i = 0; i < column_integer_names.Length; i++)
+                for (var i = 0; i < enumFields.Length; i++)
                 {
-                    dataTable.Columns[column_integer_names[i]].DataType = typeof(Int32);
+                    dataTable.Columns[enumFields[i]].DataType = typeof(Int32);
                 }
             }
 
-            if (column_decimal_names != null && column_decimal_names.Length > 0)
+            if (decimalFields != null && decimalFields.Length > 0)
             {
-                for (var i = 0; i < column_decimal_names.Length; i++)
+                for (var i = 0; i < decimalFields.Length; i++)
                 {
-                    dataTable.Columns[column_decimal_names[i]].DataType = typeof(decimal);
+                    dataTable.Columns[decimalFields[i]].DataType = typeof(decimal);
                 }
             }
 
-            if (column_datetime_names != null && column_datetime_names.Length > 0)
+            if (dateFields != null && dateFields.Length > 0)
             {
-                for (var i = 0; i < column_datetime_names.Length; i++)
+                for (var i = 0; i < dateFields.Length; i++)
                 {
-                    dataTable.Columns[column_datetime_names[i]].DataType = typeof(DateTime);
+                    dataTable.Columns[dateFields[i]].DataType = typeof(DateTime);
                 }
             }
 
-            if (column_long_names != null && column_long_names.Length > 0)
+            if (timespanFields != null && timespanFields.Length > 0)
             {
-                for (var i = 0; i < column_long_names.Length; i++)
+                for (var i = 0; i < timespanFields.Length; i++)
                 {
-                    dataTable.Columns[column_long_names[i]].DataType = typeof(Int64);
+                    dataTable.Columns[timespanFields[i]].DataType = typeof(Int64);
                 }
             }
 
@@ -93,58 +93,58 @@ namespace BrareLin.Utils
             // registered before Export, because they are looked up by column name as each cell is
             // converted.
             DataTableExporter exporter = worksheet.CreateDataTableExporter(usedRange, dataTable, true);
-            if (column_guid_names != null && column_guid_names.Length > 0) {
+            if (identifierFields != null && identifierFields.Length > 0) {
                 // One converter instance serves every column of its type, since none of them keeps
                 // state between cells.
                 var converter = new GuidConverter();
-                for (var i = 0; i < column_guid_names.Length; i++)
+                for (var i = 0; i < identifierFields.Length; i++)
                 {
-                    exporter.Options.CustomConverters.Add(column_guid_names[i], converter);
+                    exporter.Options.CustomConverters.Add(identifierFields[i], converter);
                 }
             }
 
-            if (column_boolean_names != null && column_boolean_names.Length > 0)
+            if (boolFields != null && boolFields.Length > 0)
             {
                 var converter = new BooleanConverter();
-                for (var i = 0; i < column_boolean_names.Length; i++)
+                for (var i = 0; i < boolFields.Length; i++)
                 {
-                    exporter.Options.CustomConverters.Add(column_boolean_names[i], converter);
+                    exporter.Options.CustomConverters.Add(boolFields[i], converter);
                 }
             }
 
-            if (column_integer_names != null && column_integer_names.Length > 0)
+            if (enumFields != null && enumFields.Length > 0)
             {
                 var converter = new IntegerConverter();
-                for (var i = 0; i < column_integer_names.Length; i++)
+                for (var i = 0; i < enumFields.Length; i++)
                 {
-                    exporter.Options.CustomConverters.Add(column_integer_names[i], converter);
+                    exporter.Options.CustomConverters.Add(enumFields[i], converter);
                 }
             }
 
-            if (column_decimal_names != null && column_decimal_names.Length > 0)
+            if (decimalFields != null && decimalFields.Length > 0)
             {
                 var converter = new DecimalConverter();
-                for (var i = 0; i < column_decimal_names.Length; i++)
+                for (var i = 0; i < decimalFields.Length; i++)
                 {
-                    exporter.Options.CustomConverters.Add(column_decimal_names[i], converter);
+                    exporter.Options.CustomConverters.Add(decimalFields[i], converter);
                 }
             }
 
-            if (column_datetime_names != null && column_datetime_names.Length > 0)
+            if (dateFields != null && dateFields.Length > 0)
             {
                 var converter = new DateTimeConverter();
-                for (var i = 0; i < column_datetime_names.Length; i++)
+                for (var i = 0; i < dateFields.Length; i++)
                 {
-                    exporter.Options.CustomConverters.Add(column_datetime_names[i], converter);
+                    exporter.Options.CustomConverters.Add(dateFields[i], converter);
                 }
             }
 
-            if (column_long_names != null && column_long_names.Length > 0)
+            if (timespanFields != null && timespanFields.Length > 0)
             {
                 var converter = new LongConverter();
-                for (var i = 0; i < column_long_names.Length; i++)
+                for (var i = 0; i < timespanFields.Length; i++)
                 {
-                    exporter.Options.CustomConverters.Add(column_long_names[i], converter);
+                    exporter.Options.CustomConverters.Add(timespanFields[i], converter);
                 }
             }
 

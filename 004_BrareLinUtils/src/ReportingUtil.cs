@@ -10,9 +10,7 @@ using DevExpress.Spreadsheet;
 using DevExpress.XtraReports.Parameters;
 using DevExpress.XtraReports.UI;
 using BrareLin.Clients.Analyzer;
-using BrareLin.Utils.Helpers;
 using SolleRio.DataModel;
-using SolleRio.DataModel.ReportModel;
 using Parameter = DevExpress.XtraReports.Parameters.Parameter;
 
 namespace BrareLin.Utils
@@ -189,7 +187,7 @@ namespace BrareLin.Utils
                         case ReportExportFormat.RTF:
                             xtraReport.ExportToRtf(ms);
                             break;
-                        case ReportExportFormat.TXT:
+                        case ReportExportFormat.TEXT:
                             xtraReport.ExportToText(ms);
                             break;
                         case ReportExportFormat.XLS:
