@@ -273,7 +273,7 @@ namespace DevExpress.XtraReports.UI
 
         private void WriteWorkbook(NPOI.SS.UserModel.IWorkbook workbook, Stream stream)
         {
-            var sheet = workbook.CreateSheet(string.IsNullOrEmpty(Name) ? "Report" : Name);
+            var sheet = workbook.CreateSheet(NPOI.SS.Util.WorkbookUtil.CreateSafeSheetName(string.IsNullOrEmpty(Name) ? "Report" : Name));
             int r = 0;
             foreach (var line in HeaderLines)
                 sheet.CreateRow(r++).CreateCell(0).SetCellValue(line);
