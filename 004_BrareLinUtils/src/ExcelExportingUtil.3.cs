@@ -109,8 +109,8 @@ namespace BrareLin.Utils
             // currencies and price lists have to be imported before this step.
             inport_lists.vendors_changedIds = Import_Vendors(dataService, workbook, currencies_changedIds, priceLists_changedIds);
             // Shipment vendors get no map of their own. The product loop finds them through
-            // vendors_changedIds, so that map has to cover their sheet keys as well.
-            Import_ShipmentVendors(dataService, workbook, currencies_changedIds, priceLists_changedIds);
+            // vendors_changedIds, so their sheet keys are added to that map.
+            foreach (var shipmentVendor in Import_ShipmentVendors(dataService, workbook, currencies_changedIds, priceLists_changedIds)) inport_lists.vendors_changedIds[shipmentVendor.Key] = shipmentVendor.Value;
             dataService.SaveChanges();
 
             // Unit conversions and barcodes are only read into lookups keyed by sheet id here;

@@ -112,7 +112,7 @@ namespace System.Data.Services.Client
         public TResult Execute<TResult>(Expression expression)
         {
             var source = Queryable.AsQueryable(fetch(this));
-            var rewritten = new RootReplacer(this, source).Visit(expression);
+            var rewritten = new NullPropagation().Visit(new RootReplacer(this, source).Visit(expression));
             if (rewritten is ConstantExpression)
                 return (TResult)source;
             IQueryProvider objects = (IQueryProvider)source.Provider;
@@ -124,6 +124,22 @@ namespace System.Data.Services.Client
         public object Execute(Expression expression)
         {
             return Execute<object>(expression);
+        }
+
+        /// <summary>
+        /// As a data service evaluates a filter: a property of a null navigation property gives the
+        /// property type's default value instead of throwing.
+        /// </summary>
+        private class NullPropagation : ExpressionVisitor
+        {
+            protected override Expression VisitMember(MemberExpression node)
+            {
+                var instance = Visit(node.Expression);
+                if (instance == null || instance.Type.IsValueType || instance is ConstantExpression || instance is ParameterExpression)
+                    return node.Update(instance);
+                return Expression.Condition(Expression.Equal(instance, Expression.Constant(null, instance.Type)),
+                    Expression.Default(node.Type), node.Update(instance));
+            }
         }
 
         private class RootReplacer : ExpressionVisitor
