@@ -27,6 +27,22 @@ namespace Enterprise.Tests.Support
             return new X509Certificate2(File.ReadAllBytes(PfxFile.Value), "test", X509KeyStorageFlags.Exportable);
         }
 
+        /// <summary>
+        /// Serves https on the port with this certificate: Mono's HttpListener takes the
+        /// certificate and its private key from port.cer and port.pvk in its httplistener folder.
+        /// The process trusts the certificate for its own https calls.
+        /// </summary>
+        public static void BindHttps(int port)
+        {
+            string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+            Directory.CreateDirectory(dir);
+            Run(Folder, "x509 -in cert.pem -outform DER -out \"" + Path.Combine(dir, port + ".cer") + "\"");
+            Run(Folder, "rsa -in key.pem -outform PVK -pvk-none -out \"" + Path.Combine(dir, port + ".pvk") + "\"");
+            var thumbprint = Create().Thumbprint;
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) =>
+                errors == System.Net.Security.SslPolicyErrors.None || new X509Certificate2(certificate).Thumbprint == thumbprint;
+        }
+
         public static void Run(string dir, string arguments)
         {
             using (var process = Process.Start(new ProcessStartInfo("openssl", arguments)

@@ -208,15 +208,15 @@ namespace BrareLin.Clients {
 
       // Each header is added only when it has a value. An empty Guid counts as no organization.
       if (organizationId != null && organizationId != Guid.Empty) {
-        var h_organizationId = MessageHeader.CreateHeader("OrganizationId", "http://cloud.example/sollerio", organizationId.ToString());
+        var h_organizationId = MessageHeader.CreateHeader("OrganizationId", "http://cloud.vendor.example/sollerio", organizationId.ToString());
         OperationContext.Current.OutgoingMessageHeaders.Add(h_organizationId);
       }
       if (!String.IsNullOrEmpty(traceCorrelationId)) {
-        var h_traceCorrelationId = MessageHeader.CreateHeader("TraceCorrelationId", "http://cloud.example/sollerio", traceCorrelationId);
+        var h_traceCorrelationId = MessageHeader.CreateHeader("TraceCorrelationId", "http://cloud.vendor.example/sollerio", traceCorrelationId);
         OperationContext.Current.OutgoingMessageHeaders.Add(h_traceCorrelationId);
       }
       if (!String.IsNullOrEmpty(application)) {
-        var h_traceSourceApplication = MessageHeader.CreateHeader("TraceSourceApplication", "http://cloud.example/sollerio", application);
+        var h_traceSourceApplication = MessageHeader.CreateHeader("TraceSourceApplication", "http://cloud.vendor.example/sollerio", application);
         OperationContext.Current.OutgoingMessageHeaders.Add(h_traceSourceApplication);
       }
 
@@ -247,7 +247,7 @@ namespace BrareLin.Clients {
       }
       // Must follow CreateWcfClient: OperationContext.Current here is the scope that call opened
       // for the gateway's channel.
-      var h_org = MessageHeader.CreateHeader("Token", "http://cloud.example/sollerio", securityToken);
+      var h_org = MessageHeader.CreateHeader("Token", "http://cloud.vendor.example/sollerio", securityToken);
       OperationContext.Current.OutgoingMessageHeaders.Add(h_org);
 
       return gateway;
