@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using BrareLin.Clients.Organization;
 using BrareLin.Clients.Storage;
+using Enterprise.StandIns;
 using Enterprise.Tests.Support;
 using Xunit;
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using BrareLin.Utils.Logging;
+using Enterprise.StandIns;
 using Enterprise.Tests.Support;
 using NLog;
 using NLog.Targets;

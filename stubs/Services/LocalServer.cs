@@ -1,3 +1,5 @@
+// Starts the local servers that stand in for what cannot be had here, as separate processes on
+// 127.0.0.1, for the tests and the example; Azurite stands in for Azure Table and Blob storage.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -5,7 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-namespace Enterprise.Tests.Support
+namespace Enterprise.StandIns
 {
     /// <summary>
     /// A stand-in server process on 127.0.0.1, started for a test class and killed after it.
@@ -103,40 +105,6 @@ namespace Enterprise.Tests.Support
                 "DefaultEndpointsProtocol=http;AccountName=devstoreaccount1;AccountKey=" + AccountKey +
                 $";BlobEndpoint=http://127.0.0.1:{blobPort}/devstoreaccount1" +
                 $";TableEndpoint=http://127.0.0.1:{tablePort}/devstoreaccount1");
-        }
-    }
-
-    /// <summary>
-    /// Debian's aiosmtpd on a free port, keeping each message it receives in a maildir.
-    /// </summary>
-    public class SmtpServer : LocalServer
-    {
-        public int Port { get; } = FreePort();
-
-        public string MailDir { get; } = Path.Combine(Path.GetTempPath(), "maildir-" + Guid.NewGuid().ToString("N"));
-
-        public SmtpServer()
-        {
-            Start("/usr/bin/python3", $"-m aiosmtpd -n -l 127.0.0.1:{Port} -c aiosmtpd.handlers.Mailbox \"{MailDir}\"", Port);
-        }
-
-        /// <summary>
-        /// Waits up to 30 seconds for a delivered message and returns its raw text.
-        /// </summary>
-        public string WaitForMessage()
-        {
-            var deadline = DateTime.UtcNow.AddSeconds(30);
-            string newDir = Path.Combine(MailDir, "new");
-            while (DateTime.UtcNow < deadline)
-            {
-                if (Directory.Exists(newDir))
-                {
-                    foreach (var file in Directory.GetFiles(newDir))
-                        return File.ReadAllText(file);
-                }
-                Thread.Sleep(200);
-            }
-            throw new TimeoutException("no message arrived");
         }
     }
 }
