@@ -43,8 +43,6 @@ namespace Microsoft.Data.OData
 {
     public interface IODataRequestMessage
     {
-        Uri Url { get; }
-
         string GetHeader(string headerName);
 
         void SetHeader(string headerName, string headerValue);
@@ -92,8 +90,6 @@ namespace System.Data.Services.Client
         }
 
         public HttpWebRequest HttpWebRequest { get; }
-
-        public Uri Url => HttpWebRequest.RequestUri;
 
         public string GetHeader(string headerName)
         {

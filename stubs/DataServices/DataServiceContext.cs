@@ -21,11 +21,6 @@ namespace System.Data.Services.Client
         private readonly List<KeyValuePair<string, object>> added = new List<KeyValuePair<string, object>>();
         private readonly List<Action<Func<object, object>>> links = new List<Action<Func<object, object>>>();
 
-        public DataServiceContext(Uri serviceRoot)
-            : this(serviceRoot, DataServiceProtocolVersion.V3)
-        {
-        }
-
         public DataServiceContext(Uri serviceRoot, DataServiceProtocolVersion maxProtocolVersion)
         {
             BaseUri = serviceRoot;
