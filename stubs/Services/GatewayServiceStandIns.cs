@@ -41,14 +41,22 @@ namespace Enterprise.StandIns
         }
 
         /// <summary>
-        /// Serves the stand-in at the address with the project's secure binding.
+        /// Serves the stand-in at the address with the project's secure binding. Mono's ServiceHost
+        /// leaves a TransactionScope as the ambient transaction of the thread that opens it (and
+        /// completes it at Close), which breaks any later SQLite connection on that thread, so the
+        /// host is opened on a thread of its own; close it with Close.
         /// </summary>
         public static ServiceHost Host(object service, Type contract, string address)
         {
             var host = new ServiceHost(service, new Uri(address));
             host.AddServiceEndpoint(contract, WcfUtility.CreateSecureBinding(), "");
-            host.Open();
+            Task.Factory.StartNew(host.Open, TaskCreationOptions.LongRunning).Wait();
             return host;
+        }
+
+        public static void Close(ServiceHost host)
+        {
+            Task.Factory.StartNew(host.Close, TaskCreationOptions.LongRunning).Wait();
         }
     }
 

@@ -65,7 +65,7 @@ namespace Enterprise.Tests.BrareLin
         public void Dispose()
         {
             foreach (var host in hosts)
-                host.Close();
+                GatewayServiceStandIn.Close(host);
             Identity.Dispose();
         }
     }
