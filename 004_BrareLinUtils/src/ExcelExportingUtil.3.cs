@@ -264,6 +264,7 @@ namespace BrareLin.Utils
                                 BarcodeString = barcodeRow["BarcodeString"] as string
                             };
                             dataService.AddToBarcodes(barcode);
+                            dataService.AddLink(simple_p, "Barcodes", barcode);
 
                             var barcodeTypeId = barcodeRow["BarcodeType"] as string;
                             if (!string.IsNullOrEmpty(barcodeTypeId) && inport_lists.barcodeTypes_changedIds.ContainsKey(barcodeTypeId))
@@ -352,6 +353,7 @@ namespace BrareLin.Utils
                                 Quantity = (decimal)unitConversionRow["Quantity"]
                             };
                             dataService.AddToUnitConversions(unitConversion);
+                            dataService.AddLink(simple_p, "UnitConversions", unitConversion);
 
                             var unit_Id = unitConversionRow["Unit"] as string;
                             if (!string.IsNullOrEmpty(unit_Id) && inport_lists.units_changedIds.ContainsKey(unit_Id))

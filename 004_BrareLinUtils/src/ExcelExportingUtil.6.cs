@@ -195,8 +195,7 @@ namespace BrareLin.Utils
             }
         }
         /// <summary>
-        /// Error cells give false. Empty cells fall through to the text check, which also gives
-        /// false, so the IsEmpty branch is overwritten and has no effect.
+        /// Error and empty cells give false.
         /// </summary>
         private class BooleanConverter : ICellValueToColumnTypeConverter
         {
@@ -219,13 +218,6 @@ namespace BrareLin.Utils
                 {
                     result = false;
                 }
-
-                // A cell with a real boolean value has no text and so also lands here as false.
-                // Only cells with non-empty text reach BooleanValue.
-                if (cellValue.TextValue.IsEmpty())
-                {
-                    result = false;
-                }
                 else
                 {
                     result = cellValue.BooleanValue;
@@ -235,8 +227,7 @@ namespace BrareLin.Utils
             }
         }
         /// <summary>
-        /// Error, empty and textless cells all map to 0, so a missing value and a real 0 look the
-        /// same.
+        /// Error and empty cells map to 0, so a missing value and a real 0 look the same.
         /// </summary>
         private class IntegerConverter : ICellValueToColumnTypeConverter
         {
@@ -256,11 +247,6 @@ namespace BrareLin.Utils
                 }
 
                 if (cellValue.IsEmpty)
-                {
-                    result = 0;
-                }
-
-                if (cellValue.TextValue.IsEmpty())
                 {
                     result = 0;
                 }
@@ -299,11 +285,6 @@ namespace BrareLin.Utils
                 {
                     result = 0;
                 }
-
-                if (cellValue.TextValue.IsEmpty())
-                {
-                    result = 0;
-                }
                 else
                 {
                     // Convert.ToDecimal of a double keeps at most 15 significant digits, so 0.1
@@ -336,11 +317,6 @@ namespace BrareLin.Utils
                 }
 
                 if (cellValue.IsEmpty)
-                {
-                    result = 0;
-                }
-
-                if (cellValue.TextValue.IsEmpty())
                 {
                     result = 0;
                 }

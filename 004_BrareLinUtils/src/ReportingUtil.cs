@@ -244,7 +244,7 @@ namespace BrareLin.Utils
 
         /// <summary>
         /// Zips the SQLite database, the layout XML with its parameter values set, and the PDF.
-        /// sqliteDataSourceContent must not be null, because it is written unconditionally.
+        /// Without sqliteDataSourceContent the database stored with the report is taken.
         /// </summary>
         public static byte[] CreateArchivePackage(ElranexReport elranexReport,
             SolleRioDataModel dataService,
@@ -253,6 +253,11 @@ namespace BrareLin.Utils
             Func<string, object> parameterValueFunc = null)
         {
             byte[] @returnValue = null;
+
+            if (sqliteDataSourceContent == null && elranexReport.DataSource?.Content?.Length > 0)
+            {
+                sqliteDataSourceContent = CompressionUtil.Decompress(elranexReport.DataSource.Content);
+            }
 
             // The PDF is produced first through the full ExecuteReport path. The layout is then
             // loaded again separately for saving.

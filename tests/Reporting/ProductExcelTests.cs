@@ -77,7 +77,7 @@ namespace Enterprise.Tests.Reporting
             var tops = new ProductGroup { Id = Guid.NewGuid(), Name = "Tops", ParentGroup = apparel, Image = image };
             var seasons = new ProductCategory { Id = Guid.NewGuid(), Name = "Seasons" };
             var summer = new ProductCategory { Id = Guid.NewGuid(), Name = "Summer", ParentCategory = seasons };
-            var shirt = new SimpleProduct { Id = Guid.NewGuid(), ProductId = "P-1", Name = "Shirt", SalesPrice = 20, Vendor = vendor, Unit = unit, ProductGroup = tops };
+            var shirt = new SimpleProduct { Id = Guid.NewGuid(), ProductId = "P-1", Name = "Shirt", SalesPrice = 20, Active = true, Vendor = vendor, Unit = unit, ProductGroup = tops };
             var socks = new SimpleProduct { Id = Guid.NewGuid(), ProductId = "P-2", Name = "Socks", Vendor = carrier };
             shirt.Colors.Add(red);
             shirt.Sizes.Add(medium);
@@ -135,7 +135,9 @@ namespace Enterprise.Tests.Reporting
             Assert.Equal(new[] { "Shirt", "Socks" }, products.Select(p => p.Name));
             Assert.Equal("Red", products[0].Colors.Single().Name);
             Assert.Equal("Medium", products[0].Sizes.Single().Name);
-            Assert.Equal(("4001", "EAN-13"), target.Set<Barcode>("Barcodes").Select(b => (b.BarcodeString, b.BarcodeType.Name)).Single());
+            Assert.Equal((20m, true), (products[0].SalesPrice, products[0].Active));
+            Assert.Equal(("4001", "EAN-13"), products[0].Barcodes.Select(b => (b.BarcodeString, b.BarcodeType.Name)).Single());
+            Assert.Equal(("Pieces", 12m), products[0].UnitConversions.Select(u => (u.Unit.Name, u.Quantity)).Single());
             Assert.Equal("Weaver", products[0].Vendor.Name);
             Assert.IsType<ShipmentVendor>(products[1].Vendor);
             Assert.Equal(("Tops", "Apparel"), (products[0].ProductGroup.Name, products[0].ProductGroup.ParentGroup.Name));

@@ -144,6 +144,11 @@ namespace Enterprise.Tests.Reporting
                 Assert.StartsWith("%PDF", Encoding.ASCII.GetString(ReadAll(zip.GetEntry("blob1.PDF"))));
             }
 
+            var stored = Report(SqliteSource);
+            stored.DataSource = new FileContent { FileName = "sales.db", Content = CompressionUtil.Compress(database) };
+            using (var zip = new ZipArchive(new MemoryStream(stored.GenerateArchivePackage(Client(), "blob2"))))
+                Assert.Equal(database, ReadAll(zip.GetEntry("sqlitedb.db")));
+
             var escaping = Report(SqliteSource);
             escaping.DataSource = new FileContent { FileName = "../../escape.db" };
             Assert.Throws<InvalidOperationException>(() => ReportingUtil.CreateArchivePackage(escaping, Client(), "blob1", database));
