@@ -1,9 +1,9 @@
 // Stand-in for the WCF Data Services 5 client context (OData V3, not served for .NET Framework
 // here). Requests go in process to the InMemoryDataService registered for the base Uri: every
 // request raises SendingRequest2 with an HttpWebRequest built for its Uri (never sent) and
-// ReceivingResponse with the headers the service answers. Entities are materialized as copies
-// of the service's, tracked one instance per service entity; adds and links are applied to the
-// service at SaveChanges.
+// ReceivingResponse with the headers the service answers. A query is evaluated over the service's
+// entities and its answer materialized as copies of them, tracked one instance per service
+// entity; adds and links are applied to the service at SaveChanges.
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.Services.Common;
@@ -123,14 +123,24 @@ namespace System.Data.Services.Client
             });
         }
 
-        internal List<T> Fetch<T>(string name, IDictionary<string, string> options, IEnumerable<string> expands, Uri requestUri)
+        /// <summary>
+        /// The service's own entities of a set or operation, for the query to be evaluated over.
+        /// </summary>
+        internal List<T> Fetch<T>(string name, IDictionary<string, string> options, Uri requestUri)
         {
-            var results = Execute(requestUri, service => service.Query(name, options))
-                .Cast<object>().Select(Materialize).Cast<T>().ToList();
-            foreach (var path in expands)
-                foreach (var entity in results)
-                    Expand(entity, path.Split('/'), 0);
-            return results;
+            return Execute(requestUri, service => service.Query(name, options)).Cast<T>().ToList();
+        }
+
+        /// <summary>
+        /// The client copy of a service entity in a query's answer, with the expanded paths loaded.
+        /// </summary>
+        internal object Materialize(object server, IEnumerable<string> expands)
+        {
+            var client = Materialize(server);
+            if (client != null && IsEntity(client.GetType()))
+                foreach (var path in expands)
+                    Expand(client, path.Split('/'), 0);
+            return client;
         }
 
         private void Expand(object entity, string[] path, int index)

@@ -1,6 +1,7 @@
 // Stand-in for the WCF Data Services 5 client query (OData V3, not served for .NET Framework
 // here). A query names an entity set or service operation with its options; LINQ operators on it
-// stay DataServiceQuery objects and are run with LINQ to Objects over what the service answers.
+// stay DataServiceQuery objects and are run with LINQ to Objects over the service's entities, as
+// a service evaluates $filter, and the answer is handed back as client copies.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +16,7 @@ namespace System.Data.Services.Client
         internal DataServiceQuery(DataServiceContext context, string name, IDictionary<string, string> options, IEnumerable<string> expands)
         {
             provider = new DataServiceQueryProvider(context, name, options, expands.ToList(),
-                p => context.Fetch<TElement>(p.Name, p.Options, p.Expands, p.RequestUri));
+                p => context.Fetch<TElement>(p.Name, p.Options, p.RequestUri));
             Expression = Expression.Constant(this);
         }
 
@@ -107,18 +108,22 @@ namespace System.Data.Services.Client
         }
 
         /// <summary>
-        /// Asks the service for the root set, then runs the expression over the answer.
+        /// Runs the expression over the service's root set, then copies the answer to the client.
         /// </summary>
         public TResult Execute<TResult>(Expression expression)
         {
             var source = Queryable.AsQueryable(fetch(this));
             var rewritten = new NullPropagation().Visit(new RootReplacer(this, source).Visit(expression));
-            if (rewritten is ConstantExpression)
-                return (TResult)source;
             IQueryProvider objects = (IQueryProvider)source.Provider;
-            return typeof(IEnumerable).IsAssignableFrom(typeof(TResult)) && rewritten.Type != typeof(string)
-                ? (TResult)objects.CreateQuery(rewritten)
-                : objects.Execute<TResult>(rewritten);
+            if (typeof(IEnumerable).IsAssignableFrom(typeof(TResult)) && rewritten.Type != typeof(string))
+            {
+                var answer = rewritten is ConstantExpression ? source : objects.CreateQuery(rewritten);
+                var results = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(answer.ElementType));
+                foreach (var result in answer)
+                    results.Add(Context.Materialize(result, Expands));
+                return (TResult)results;
+            }
+            return (TResult)Context.Materialize(objects.Execute<TResult>(rewritten), Expands);
         }
 
         public object Execute(Expression expression)

@@ -27,6 +27,7 @@ namespace Enterprise.Tests.BrareLin
             manager.UpdateGatewayInfo(new GatewayInfo { InstallationName = "Primary", MachineName = "GW1", InitialActivityTime = first, LatestActivityTime = first });
             manager.UpdateGatewayInfo(new GatewayInfo { InstallationName = "Primary", MachineName = "GW2", InitialActivityTime = later, LatestActivityTime = later });
             manager.UpdateGatewayInfo(new GatewayInfoEntity { InstallationName = "Backup", MachineName = "GW3", InitialActivityTime = later });
+            new GatewayStorageManager(Guid.NewGuid(), azurite.Account).UpdateGatewayInfo(new GatewayInfo { InstallationName = "Other", MachineName = "GW3" });
 
             var primary = manager.GetGatewayInfo("Primary");
             Assert.Equal(("GW2", first, later, manager.OrganizationId), (primary.MachineName, primary.InitialActivityTime, primary.LatestActivityTime, primary.OrganizationId));

@@ -2,6 +2,7 @@ using System;
 using System.Data.Services;
 using System.Data.Services.Client;
 using System.Linq;
+using System.Xml.Linq;
 using BrareLin.Clients;
 using BrareLin.Utils;
 using Enterprise.StandIns;
@@ -67,6 +68,22 @@ namespace Enterprise.Tests.Reporting
             Assert.IsType<DataServiceQuery<Product>>(products);
             Assert.Equal(new[] { "Shirt", "Socks" }, products.ToList().Select(p => p.Name).OrderBy(n => n));
             Assert.Null(Client().GetSalesChannelProducts(null));
+        }
+
+        [Fact]
+        public void FiltersThroughTheProductsVendorAreEvaluatedOnTheService()
+        {
+            var carrier = new Vendor { Id = Guid.NewGuid(), Name = "Carrier AS", City = "Oslo" };
+            service.Set<Vendor>("Vendors").Add(carrier);
+            service.Set<Product>("Products").Add(new SimpleProduct { Id = Guid.NewGuid(), Name = "Crate", SalesPrice = 50, Vendor = carrier });
+            var freight = new SalesChannel { Id = Guid.NewGuid() };
+            freight.ChannelEntries.Add(new SalesChannelEntry { Id = Guid.NewGuid(), Filter = "[Vendor.Name] = 'Carrier AS'" });
+            service.Set<CustomerChannelEntry>("CustomerChannelEntries").Add(new CustomerChannelEntry { Id = Guid.NewGuid(), Filter = "", Channel = freight });
+            var dashboard = XDocument.Parse("<Dashboard><Parameters /><DataSources><ObjectDataSource ComponentName='products' Name='Products'>" +
+                "<Filter>[Vendor.City] = 'Oslo'</Filter></ObjectDataSource></DataSources></Dashboard>");
+
+            Assert.Contains("Crate", Client().GetSalesChannelProducts(customer).ToList().Select(p => p.Name));
+            Assert.Equal(new[] { "Crate" }, Client().Products.ApplyDashboardFilter(dashboard, "products").Cast<Product>().Select(p => p.Name));
         }
 
         [Fact]

@@ -54,14 +54,13 @@ namespace BrareLin.Clients.Storage
 
         public IEnumerable<GatewayInfoEntity> GetGatewayInfos(string filter = null)
         {
-            // Passing null as the partition key leaves the query unscoped, so rows of other
-            // organizations can be returned unless the filter narrows them.
-            return ExecuteTableQuery<GatewayInfoEntity>(GetEntities_Query<GatewayInfoEntity>(null, filter));
+            // Scoped to this organization's partition; the filter narrows it further.
+            return ExecuteTableQuery<GatewayInfoEntity>(GetPartitionEntities_Query<GatewayInfoEntity>(CreatePartitionKey(), null, filter));
         }
 
         public IEnumerable<GatewayInfoEntity> GetGatewayInfos_Segmented(string filter = null)
         {
-            return ExecuteQuerySegmented<GatewayInfoEntity>(GetEntities_Query<GatewayInfoEntity>(null, filter));
+            return ExecuteQuerySegmented<GatewayInfoEntity>(GetPartitionEntities_Query<GatewayInfoEntity>(CreatePartitionKey(), null, filter));
         }
 
         public void RemoveGatewayInfo(string installationName)
