@@ -144,7 +144,7 @@ namespace BrareLin.Utils
                         stream.Position = 0;
 
                         ContentType contentType = new ContentType();
-                        contentType.MediaType = attachment.MediaType;
+                        contentType.MediaType = attachment.MediaType ?? MediaTypeNames.Application.Octet;
                         contentType.Name = attachment.Name;
 
                         // The stream is not disposed here, since the attachment reads it only when

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using BrareLin.Utils.ApplicationPooling;
 using Xunit;
@@ -62,24 +66,79 @@ namespace Enterprise.Tests.Utils
         [Fact]
         public void SessionTimeoutLogsOffReleasedWrappersOnly()
         {
-            var pool = new ApplicationPool<App>("pool", poolSize: 2);
+            var pool = new ApplicationPool<App>("pool", poolSize: 2, sessionTimeout_Minutes: 60);
             var released = pool.ClaimConnection();
             var kept = pool.ClaimConnection();
-            released.App = new App();
-            kept.App = new App();
+            var app = released.App;
             pool.ReleaseConnection(released);
             pool.StopSessionTimeoutThread();
-            pool.SessionTimeout_Minutes = 0;
-
             // The tick of the session timer, run now rather than after the timeout.
-            typeof(ApplicationPool<App>).GetMethod("OnSessionThreadTimer", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(pool, new object[] { null });
+            var tick = typeof(ApplicationPool<App>).GetMethod("OnSessionThreadTimer", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            tick.Invoke(pool, new object[] { null });
+            Assert.True(released.IsLoggedOn);
+
+            pool.SessionTimeout_Minutes = 0;
+            tick.Invoke(pool, new object[] { null });
 
             Assert.False(released.IsLoggedOn);
             Assert.Null(released.App);
+            Assert.True(app.Disposed);
             Assert.True(kept.IsLoggedOn);
             Assert.NotNull(kept.App);
             Assert.True(pool.ClaimConnection().IsLoggedOn);
+        }
+
+        [Fact]
+        public void StartAfterStopRunsTheSessionTimerAgain()
+        {
+            var pool = new ApplicationPool<App>("pool", sessionTimeout_Minutes: 60);
+            var wrapper = pool.ClaimConnection();
+            pool.ReleaseConnection(wrapper);
+            pool.StopSessionTimeoutThread();
+            pool.SessionTimeout_Minutes = 0;
+
+            // A timeout of 0 makes the new timer tick at once; its callback waits for a pool
+            // thread, which other tests running beside this one can keep busy for seconds.
+            pool.StartSessionTimeoutThread();
+
+            var waited = Stopwatch.StartNew();
+            while (wrapper.IsLoggedOn && waited.ElapsedMilliseconds < 30000)
+                Thread.Sleep(20);
+            Assert.False(wrapper.IsLoggedOn);
+        }
+
+        [Fact]
+        public void ConcurrentClaimsWaitForAWrapperAndNeverShareOne()
+        {
+            var pool = new ApplicationPool<App>("pool", poolSize: 2, claimTimeout_MilliSeconds: 2000);
+            var inUse = new ConcurrentDictionary<PooledApplication<App>, bool>();
+            int failed = 0, shared = 0;
+
+            var threads = Enumerable.Range(0, 16).Select(_ => Task.Factory.StartNew(() =>
+            {
+                for (int i = 0; i < 200; i++)
+                {
+                    PooledApplication<App> wrapper;
+                    try
+                    {
+                        wrapper = pool.ClaimConnection();
+                    }
+                    catch (ApplicationException)
+                    {
+                        Interlocked.Increment(ref failed);
+                        continue;
+                    }
+                    if (!inUse.TryAdd(wrapper, true))
+                        Interlocked.Increment(ref shared);
+                    bool removed;
+                    inUse.TryRemove(wrapper, out removed);
+                    pool.ReleaseConnection(wrapper);
+                }
+            }, TaskCreationOptions.LongRunning)).ToArray();
+            Task.WaitAll(threads);
+
+            Assert.Equal((0, 0), (failed, shared));
         }
 
         [Fact]

@@ -26,6 +26,7 @@ namespace Enterprise.Tests.Utils
                 {
                     new MailAttachment("report.txt", Encoding.ASCII.GetBytes("attached content"), "text/plain"),
                     new MailAttachment("empty.txt", new byte[0], "text/plain"),
+                    new MailAttachment("data.bin", new byte[] { 1, 2, 3 }),
                 });
 
             string message = server.WaitForMessage();
@@ -35,6 +36,8 @@ namespace Enterprise.Tests.Utils
             Assert.Contains("text/plain", message);
             Assert.Contains("report.txt", message);
             Assert.DoesNotContain("empty.txt", message);
+            Assert.Contains("application/octet-stream", message);
+            Assert.Contains("data.bin", message);
             Assert.Contains(Convert.ToBase64String(Encoding.ASCII.GetBytes("attached content")), message);
         }
 

@@ -82,7 +82,7 @@ namespace Enterprise.Tests.Utils
         [InlineData("Logs2024", true)]
         [InlineData("abc", true)]
         [InlineData("tables", false)]
-        [InlineData("Tables", true)]
+        [InlineData("Tables", false)]
         [InlineData("2Logs", false)]
         [InlineData("my_table", false)]
         [InlineData("ab", false)]

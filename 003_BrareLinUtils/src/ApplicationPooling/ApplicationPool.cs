@@ -36,11 +36,11 @@ namespace BrareLin.Utils.ApplicationPooling
         public uint SessionTimeout_Minutes { get; set; }
 
         /// <summary>
-        /// Guards only the count check in ClaimConnection. It is released before any wait.
+        /// Guards the count check and its increment in ClaimConnection. It is released before any wait.
         /// </summary>
         private object enterClaimLock = new object();
         /// <summary>
-        /// Starts signalled. Each Set in ReleaseConnection lets one waiting claim through.
+        /// Starts signalled. Each Set in ReleaseConnection lets one waiting claim check the count again.
         /// </summary>
         private EventWaitHandle waitHandle = new AutoResetEvent(true);
 
@@ -89,37 +89,44 @@ namespace BrareLin.Utils.ApplicationPooling
         /// <returns>Returns a pooled application. RETURN it after use via 'ReleaseConnection'!</returns>
         public PooledApplication<T_APP> ClaimConnection()
         {
+            var claimTime = System.Diagnostics.Stopwatch.StartNew();
             Monitor.Enter(enterClaimLock);
-            if (releasedApplications >= PoolSize)
+            while (releasedApplications >= PoolSize)
             {
                 Monitor.Exit(enterClaimLock);
-                // Clears any earlier signal, so the wait needs a Set that comes after this point.
-                waitHandle.Reset();
+                // A signal may be stale or taken by another claim, so the count is checked again
+                // after each wait; all waits together last at most the claim timeout.
                 // With the default of 0 this returns at once, so a full pool throws immediately.
                 // The uint is cast to int: uint.MaxValue becomes -1, which means wait forever.
-                if (!waitHandle.WaitOne((int)ClaimTimeout_MilliSeconds))
+                int claimTimeout = (int)ClaimTimeout_MilliSeconds;
+                if (!waitHandle.WaitOne(claimTimeout < 0 ? claimTimeout : Math.Max(0, claimTimeout - (int)claimTime.ElapsedMilliseconds)))
                 {
                     throw new ApplicationException("Unable to get an available pooled application within the configured time");
                 }
-            }
-            else
-            {
-                Monitor.Exit(enterClaimLock);
+                Monitor.Enter(enterClaimLock);
             }
 
             // Counted before the pop. The catch takes the count back so a failed claim does not
-            // hold a slot.
+            // hold a slot. A slot still free is signalled on, since a Set seen by this claim may
+            // have been meant for another waiting one.
             Interlocked.Increment(ref releasedApplications);
+            if (releasedApplications < PoolSize)
+                waitHandle.Set();
+            Monitor.Exit(enterClaimLock);
             try
             {
                 PooledApplication<T_APP>  connection;
-                if (this.pooledApplications.Count > 0)
+                // Same lock as ReleaseConnection, so a pop never runs beside a push.
+                lock (this.pooledApplications)
                 {
-                    connection = this.pooledApplications.Pop();
-                }
-                else
-                {
-                    throw new ApplicationException(string.Format("The Pooled Application '{0}' does not contain any applications. Pool name: ", Name));
+                    if (this.pooledApplications.Count > 0)
+                    {
+                        connection = this.pooledApplications.Pop();
+                    }
+                    else
+                    {
+                        throw new ApplicationException(string.Format("The Pooled Application '{0}' does not contain any applications. Pool name: ", Name));
+                    }
                 }
                 connection.LastClaim = DateTime.UtcNow;
                 // Stays MaxValue while the wrapper is out of the pool.
@@ -182,9 +189,10 @@ namespace BrareLin.Utils.ApplicationPooling
         {
             if (sessionThreadTimer != null)
             {
-                // The timer is only paused. Because the field stays non-null, neither Start nor
-                // ClaimConnection will start it again.
-                sessionThreadTimer.Change(Timeout.Infinite, Timeout.Infinite);
+                // The field is cleared, so Start or the next logon in ClaimConnection starts a
+                // new timer.
+                sessionThreadTimer.Dispose();
+                sessionThreadTimer = null;
 
             }
         }
@@ -206,9 +214,7 @@ namespace BrareLin.Utils.ApplicationPooling
                     
                     // Convert.ToInt32 throws OverflowException above int.MaxValue minutes.
                     TimeSpan pooledConnectionTimeout = new TimeSpan(0, 0, Convert.ToInt32(SessionTimeout_Minutes), 0);
-                    // Minutes is the 0–59 component: 90 gives 30 and 60 gives 0. The checks below
-                    // use the same value.
-                    System.Diagnostics.Trace.WriteLine(string.Format("Object timeout in minutes (Pool name '{0}'): {1}", Name, pooledConnectionTimeout.Minutes));
+                    System.Diagnostics.Trace.WriteLine(string.Format("Object timeout in minutes (Pool name '{0}'): {1}", Name, pooledConnectionTimeout.TotalMinutes));
 
                     while (enmtr.MoveNext())
                     {
@@ -221,9 +227,9 @@ namespace BrareLin.Utils.ApplicationPooling
                             
                             if ((pooledApplication.App != null && pooledApplication.IsLoggedOn) && (
                                 // force logoff for connections not used for the defined pool timeout
-                                (pooledApplication.LastRelease.AddMinutes(pooledConnectionTimeout.Minutes) <= DateTime.UtcNow ||
+                                (pooledApplication.LastRelease.AddMinutes(pooledConnectionTimeout.TotalMinutes) <= DateTime.UtcNow ||
                                 // abandoned connections will be force logoff to ensure enough free connections. Timeout multiplied by 2
-                                pooledApplication.LastClaim.AddMinutes(pooledConnectionTimeout.Minutes * 2) <= DateTime.UtcNow)))
+                                pooledApplication.LastClaim.AddMinutes(pooledConnectionTimeout.TotalMinutes * 2) <= DateTime.UtcNow)))
                             {
                                 System.Diagnostics.Trace.WriteLine(string.Format("Logging off Object[{0}]", i));
                                 try

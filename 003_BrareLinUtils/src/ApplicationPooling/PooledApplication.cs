@@ -22,10 +22,12 @@ namespace BrareLin.Utils.ApplicationPooling
 
         public void Logon()
         {
+            this.App = new T_APP();
         }
 
         public void Logoff()
         {
+            this.DisposeApp();
         }
         public DateTime LastClaim { get; set; }
         public DateTime LastRelease { get; set; }

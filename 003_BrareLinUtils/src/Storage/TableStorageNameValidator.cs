@@ -34,7 +34,7 @@ namespace BrareLin.Utils.Storage
                 throw new NullReferenceException(tableName);
             }
             _tableName = tableName;
-            // The list holds only lowercase "tables".
+            // Reserved words are held in lowercase and compared with the lowercased name.
             this._reservedWords = new List<string> { "tables" };
 
         }
@@ -46,9 +46,7 @@ namespace BrareLin.Utils.Storage
         /// <returns></returns>
         public bool IsValid()
         {
-            // Contains is case-sensitive, so only the exact lowercase "tables" is rejected as a
-            // reserved word; the regex is still checked after that.
-            return !this._reservedWords.Contains(this._tableName) && Regex.IsMatch(_tableName, RegularExpression);
+            return !this._reservedWords.Contains(this._tableName.ToLowerInvariant()) && Regex.IsMatch(_tableName, RegularExpression);
         }
 
 
