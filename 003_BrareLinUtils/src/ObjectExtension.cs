@@ -46,8 +46,14 @@ namespace BrareLin.Utils
         {
             if (Expr is Enum)
                 return (int)Expr;
-            else
+            try
+            {
                 return Expr.ToInt32Nullable() ?? DefaultValue;
+            }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
+            {
+                return DefaultValue;
+            }
         }
         public static string SerializeToJsonString(this object jsonObject)
         {

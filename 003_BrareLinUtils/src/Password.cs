@@ -162,8 +162,9 @@ namespace BrareLin.Utils
             string passwordSaltString,
             string passwordHashString)
         {
+            // A record without a salt holds no hash to check against, so no password verifies.
             if (string.IsNullOrEmpty(passwordSaltString))
-                return password.Equals(passwordHashString);
+                return false;
 
             byte[] passwordSalt = Convert.FromBase64String(passwordSaltString);
             byte[] passwordHash = Convert.FromBase64String(passwordHashString);

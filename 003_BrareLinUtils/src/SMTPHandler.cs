@@ -148,8 +148,8 @@ namespace BrareLin.Utils
                         contentType.Name = attachment.Name;
 
                         // The stream is not disposed here, since the attachment reads it only when
-                        // the message is sent; it is released when the message is disposed in
-                        // SendCompleted.
+                        // the message is sent; it is released when the message is disposed after
+                        // the send.
                         Attachment newAttachment = new Attachment(stream, contentType);
                         mailMessage.Attachments.Add(newAttachment);
                     }
@@ -161,18 +161,14 @@ namespace BrareLin.Utils
                 Credentials = this.Credentials,
                 EnableSsl = this.EnableSSL
             };
-            // Client and message are disposed only when the send finishes, because SendAsync
-            // returns before the message is transmitted.
-            smtpClient.SendCompleted += new SendCompletedEventHandler(
-                (s, e) =>
-                {
-                    smtpClient.Dispose();
-                    mailMessage.Dispose();
-                });
-
-            // The method returns without waiting for delivery, and send errors surface only in
-            // SendCompleted's event args, which this handler does not inspect.
-            smtpClient.SendAsync(mailMessage, null);
+            // The method returns once the server has taken the message, so an unreachable server or
+            // a refused login or recipient reaches the caller as an SmtpException. Client and
+            // message are disposed after the send either way.
+            using (smtpClient)
+            using (mailMessage)
+            {
+                smtpClient.Send(mailMessage);
+            }
         }
 
     }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Mail;
 using System.Text;
 using BrareLin.Utils;
+using Enterprise.StandIns;
 using Enterprise.Tests.Support;
 using Xunit;
 
@@ -48,6 +50,14 @@ namespace Enterprise.Tests.Utils
 
             Assert.Throws<ApplicationException>(() => handler.SendStmpMailMessage("", "from@example.org", null, null, "s", "b", null));
             Assert.Throws<ApplicationException>(() => handler.SendStmpMailMessage("to@example.org", null, null, null, "s", "b", null));
+        }
+
+        [Fact]
+        public void AnUnreachableServerReachesTheCaller()
+        {
+            var handler = new SMTPHandler("127.0.0.1", LocalServer.FreePort(), "user", "pwd", enableSSL: false);
+
+            Assert.Throws<SmtpException>(() => handler.SendStmpMailMessage("to@example.org", "from@example.org", null, null, "s", "b", null));
         }
     }
 }

@@ -36,9 +36,9 @@ namespace Enterprise.Tests.Utils
         }
 
         [Fact]
-        public void WithoutSaltTheStoredValueIsComparedAsPlainText()
+        public void WithoutSaltNoPasswordVerifies()
         {
-            Assert.True(PasswordGenerator.VerifyPassword("secret", "", "secret"));
+            Assert.False(PasswordGenerator.VerifyPassword("secret", "", "secret"));
             Assert.False(PasswordGenerator.VerifyPassword("secret", null, "Secret"));
         }
 
@@ -67,6 +67,7 @@ namespace Enterprise.Tests.Utils
 
             Assert.Equal(7, DBNull.Value.ToInt32(7));
             Assert.Equal(42, "42".ToInt32());
+            Assert.Equal(5, "n/a".ToInt32(5));
             Assert.Equal(2, DayOfWeek.Tuesday.ToInt32());
             Assert.Equal("{\"A\":1}", new { A = 1 }.SerializeToJsonString());
 

@@ -148,7 +148,7 @@ namespace BrareLin.Utils.ApplicationPooling
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Trace.TraceError(string.Format("Error in ConnectionPool.ClaimConnection() (Pool name '{0}'). " + ex, Name));
+                System.Diagnostics.Trace.TraceError(string.Format("Error in ConnectionPool.ClaimConnection() (Pool name '{0}'). {1}", Name, ex));
                 Interlocked.Decrement(ref releasedApplications);
                 throw;
             }
@@ -176,13 +176,17 @@ namespace BrareLin.Utils.ApplicationPooling
 
         public void StartSessionTimeoutThread()
         {
-            if (sessionThreadTimer == null)
+            // Two first claims may log on at once; the lock lets only one of them create the timer.
+            lock (enterClaimLock)
             {
-                // The product is computed as long, then cast to uint. 20 minutes gives 1,200,000
-                // ms as both due time and period. 0 gives a single immediate tick.
-                UInt32 sessionThreadMilliSeconds = (uint)(SessionTimeout_Minutes * 60 * 1000);
-                sessionThreadTimer = new Timer(OnSessionThreadTimer);
-                sessionThreadTimer.Change(sessionThreadMilliSeconds, sessionThreadMilliSeconds);
+                if (sessionThreadTimer == null)
+                {
+                    // The product is computed as long, then cast to uint. 20 minutes gives 1,200,000
+                    // ms as both due time and period. 0 gives a single immediate tick.
+                    UInt32 sessionThreadMilliSeconds = (uint)(SessionTimeout_Minutes * 60 * 1000);
+                    sessionThreadTimer = new Timer(OnSessionThreadTimer);
+                    sessionThreadTimer.Change(sessionThreadMilliSeconds, sessionThreadMilliSeconds);
+                }
             }
         }
         public void StopSessionTimeoutThread()
