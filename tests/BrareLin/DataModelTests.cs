@@ -76,6 +76,22 @@ namespace Enterprise.Tests.BrareLin
         }
 
         [Fact]
+        public void BarcodeConfigsWithoutStartOrEndTagStillSplitTheBarcode()
+        {
+            var tagged = TaggedConfig();
+            tagged.StartTag = null;
+            tagged.EndTag = null;
+            tagged.ProcessBarcode("0104012345");
+            Assert.Equal("04012345", tagged.Segments.Single(s => s.TagName == "01").Value);
+
+            var sized = SizedConfig();
+            sized.StartTag = null;
+            sized.EndTag = "";
+            sized.ProcessBarcode("01123410999");
+            Assert.Equal(("1234", "999"), (sized.Segments.Single(s => s.TagName == "01").Value, sized.Segments.Single(s => s.TagName == "10").Value));
+        }
+
+        [Fact]
         public void SequenceTypesNameEachRecordTypeWithItsDefaults()
         {
             var product = SequenceTypeEntry.SequenceTypes.Single(e => e.Name == "SolleRio.DataModel.Product");

@@ -125,6 +125,21 @@ namespace Enterprise.Tests.BrareLin
         }
 
         [Fact]
+        public void ClientsClosedOutOfOrderKeepTheirOwnHeaders()
+        {
+            var before = OperationContext.Current;
+            var first = WcfUtility.CreateOrganizationServiceClient(TestCertificate.Create(), services.OrganizationUrl, null, "first");
+            var second = WcfUtility.CreateOrganizationServiceClient(TestCertificate.Create(), services.OrganizationUrl, null, "second");
+            first.GetUsers();
+
+            first.Close();
+            second.GetUsers();
+            Assert.Equal(new[] { "TraceCorrelationId=second" }, services.Organization.CallHeaders.Last());
+            second.Close();
+            Assert.Same(before, OperationContext.Current);
+        }
+
+        [Fact]
         public void AppManageServiceReceivesPublishedEvents()
         {
             var organizationId = Guid.NewGuid();

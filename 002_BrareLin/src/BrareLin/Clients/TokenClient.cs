@@ -85,10 +85,10 @@ namespace BrareLin.Clients
           // Must be set before GetRequestStream, and the bytes written must match this length
           // exactly.
           request.ContentLength = contentBytes.Length;
-          var requestStream = request.GetRequestStream();
-          requestStream.Write(contentBytes, 0, contentBytes.Length);
-          requestStream.Flush();
-          requestStream.Close();
+          using (var requestStream = request.GetRequestStream()) {
+            requestStream.Write(contentBytes, 0, contentBytes.Length);
+            requestStream.Flush();
+          }
           // GetResponse throws WebException on error status codes, so failures surface as
           // exceptions rather than as a null result.
           var response = request.GetResponse();

@@ -1,5 +1,6 @@
 using EvteTro.Repository;
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
@@ -203,8 +204,9 @@ namespace BrareLin.Clients {
 
       // Opens a scope on the calling thread and leaves it open after returning. The headers below
       // go into this scope's context, so they reach only calls made on this thread while the scope
-      // is current. The scope is disposed when the channel closes.
+      // is current. The scope ends when the channel closes, after the scopes opened above it.
       var scope = new OperationContextScope(client.InnerChannel);
+      var context = OperationContext.Current;
 
       // Each header is added only when it has a value. An empty Guid counts as no organization.
       if (organizationId != null && organizationId != Guid.Empty) {
@@ -221,8 +223,26 @@ namespace BrareLin.Clients {
       }
 
 
-      client.InnerChannel.Closing += (s, e) => scope.Dispose();
+      client.InnerChannel.Closing += (s, e) => EndScope(context, scope);
       return client;
+    }
+
+    /// <summary>
+    /// Scopes whose channel closed while they were not current on the calling thread: a later
+    /// client's scope was still open above them, or the client was closed on another thread.
+    /// </summary>
+    private static readonly ConcurrentDictionary<OperationContext, OperationContextScope> closedScopes = new ConcurrentDictionary<OperationContext, OperationContextScope>();
+
+    /// <summary>
+    /// Scopes on a thread must end in the reverse order they began, on that thread. A closed scope
+    /// waits until it is current; then it ends, and so does each closed one below it.
+    /// </summary>
+    private static void EndScope(OperationContext context, OperationContextScope scope) {
+      closedScopes[context] = scope;
+      OperationContextScope current;
+      while (OperationContext.Current != null && closedScopes.TryRemove(OperationContext.Current, out current)) {
+        current.Dispose();
+      }
     }
 
     public static TClient CreateGatewayClient<TClient, TContract>(
@@ -235,16 +255,17 @@ namespace BrareLin.Clients {
         string traceCorrelationId = null,
         string application = APPLICATIONNAME) where TClient : ClientBase<TContract> where TContract : class {
 
-      var gateway = CreateWcfClient<TClient, TContract>($"https://{servicebus}.servicebus.windows.net/gateway/{installationName}/{serviceName}",
-        clientCertificate, organizationId, traceCorrelationId, application);
       // Without a given token, one is fetched with the same client certificate from the default
-      // identity server. A response without access_token throws ApplicationException.
+      // identity server. A response without access_token throws ApplicationException. The token
+      // comes first, so a failed request leaves no client and no open scope behind.
       if (String.IsNullOrEmpty(securityToken)) {
         var tokenClient = new TokenClient();
         var token = tokenClient.GetToken(clientCertificate);
         if (token?.access_token == null) throw new ApplicationException("Unable to receive token from identity server");
         securityToken = token.access_token;
       }
+      var gateway = CreateWcfClient<TClient, TContract>($"https://{servicebus}.servicebus.windows.net/gateway/{installationName}/{serviceName}",
+        clientCertificate, organizationId, traceCorrelationId, application);
       // Must follow CreateWcfClient: OperationContext.Current here is the scope that call opened
       // for the gateway's channel.
       var h_org = MessageHeader.CreateHeader("Token", "http://cloud.vendor.example/sollerio", securityToken);

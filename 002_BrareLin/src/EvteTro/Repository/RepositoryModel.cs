@@ -550,6 +550,7 @@ namespace EvteTro.Repository {
                     if (clientCertificate != null)
                     {
                         this.SendingRequest2 -= RepositoryModel_SendingRequest2;
+                        this.ReceivingResponse -= RepositoryModel_ReceivingResponse;
                     }
                 }
                 else if (clientCertificate == null)

@@ -61,13 +61,8 @@ namespace SolleRio.DataModel
 
         public static string ReplaceSpecialCharacters(string text)
         {
-            return text.
-                    Replace("(", "\\(").
-                    Replace(")", "\\)").
-                    Replace("[", "\\[").
-                    Replace("]", "\\]").
-                    Replace("<", "\\<").
-                    Replace(">", "\\>"); 
+            // An unset tag adds nothing to the pattern; a set one is matched as literal text.
+            return Regex.Escape(text ?? string.Empty);
         }
 
         [GeneratedCode("System.Data.Services.Design", "1.0.0")]

@@ -33,7 +33,9 @@ namespace SolleRio.DataModel
                     }
                 }
 
-                barcode = barcode.Replace(StartTag, "").Replace(EndTag, "");
+                // An unset or empty tag has nothing to remove.
+                if (!string.IsNullOrEmpty(StartTag)) barcode = barcode.Replace(StartTag, "");
+                if (!string.IsNullOrEmpty(EndTag)) barcode = barcode.Replace(EndTag, "");
                 while (barcode.Length > 0)
                 {
                     if (barcode.Length > 2)
@@ -43,10 +45,14 @@ namespace SolleRio.DataModel
                         {
                             break;
                         }
-                        var segmentValue = Regex.Match(barcode, segment.TagName + @"\w{" + segment.Length + "," + segment.Length + "}").ToString();
+                        // GetNextSegment chose the segment by the start of the barcode, so the tag is
+                        // matched there and as literal text.
+                        var segmentValue = Regex.Match(barcode, "^" + Regex.Escape(segment.TagName) + @"\w{" + segment.Length + "," + segment.Length + "}").ToString();
                         if (segmentValue.Length > 0)
                         {
-                            string temp = Regex.Replace(barcode, segmentValue, "");
+                            // Only the matched segment at the start is cut off; the same text later
+                            // in the barcode belongs to other segments.
+                            string temp = new Regex(Regex.Escape(segmentValue)).Replace(barcode, "", 1);
                             if (barcode != temp)
                             {
                                 barcode = temp;
