@@ -303,14 +303,14 @@ namespace BrareLin.Utils
                     }
 
                     var projectCategoryId = rowP["ProjectCategory"] as string;
-                    if (!string.IsNullOrEmpty(projectCategoryId) && inport_lists.productCategories_changedIds.ContainsKey(projectCategoryId))
+                    Guid projectCategoryGuid;
+                    if (Guid.TryParse(projectCategoryId, out projectCategoryGuid))
                     {
                         try
                         {
-                            // The ProjectCategory column is looked up in the product category id
-                            // map but resolved against TimeCategories, so the link is set only
-                            // when a time category has the mapped Id.
-                            simple_p.ProjectCategory = dataService.TimeCategories.Where(d => d.Id == inport_lists.productCategories_changedIds[projectCategoryId]).FirstOrDefault();
+                            // Time categories are not imported, so the ProjectCategory column holds
+                            // the Id of a time category the service already has.
+                            simple_p.ProjectCategory = dataService.TimeCategories.Where(d => d.Id == projectCategoryGuid).FirstOrDefault();
                         }
                         catch (Exception ex)
                         {
@@ -493,8 +493,8 @@ namespace BrareLin.Utils
                 }
 
                 // The first row with a given Id wins, and later rows with the same Id are ignored.
-                // A row with an empty Id cell would give a null key and make ContainsKey throw.
-                if (!productIds.ContainsKey(productId1))
+                // A row with an empty Id cell is not recorded.
+                if (!string.IsNullOrEmpty(productId1) && !productIds.ContainsKey(productId1))
                 {
                     productIds.Add(productId1, simple_p.Id);
                 }

@@ -47,6 +47,9 @@ namespace BrareLin.Utils {
 			
 			foreach( DataRow row in dataTable.Rows ) {
 				var id = row[ "Id" ] as String;
+				if( String.IsNullOrEmpty( id ) ) {
+					continue;
+				}
 				var blobFullName = row[ "BlobFullName" ] as String;
 				var imageExtension = Path.GetExtension( blobFullName );
 				var imageFileName = id.ToString() + imageExtension;

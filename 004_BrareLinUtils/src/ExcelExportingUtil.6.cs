@@ -330,7 +330,8 @@ namespace BrareLin.Utils
             }
         }
         /// <summary>
-        /// Error, empty and textless cells give DateTime.MinValue, not DBNull.
+        /// Date cells give their date. Error, empty and other textless cells give
+        /// DateTime.MinValue, not DBNull.
         /// </summary>
         private class DateTimeConverter : ICellValueToColumnTypeConverter
         {
@@ -354,9 +355,13 @@ namespace BrareLin.Utils
                     result = DateTime.MinValue;
                 }
 
-                // Date cells that hold a number rather than text have an empty TextValue, so they
-                // also give MinValue here.
-                if (cellValue.TextValue.IsEmpty())
+                // A date cell holds a number rather than text, so its date is taken as it is.
+                // Other cells without text give MinValue.
+                if (cellValue.IsDateTime)
+                {
+                    result = cellValue.DateTimeValue;
+                }
+                else if (cellValue.TextValue.IsEmpty())
                 {
                     result = DateTime.MinValue;
                 }

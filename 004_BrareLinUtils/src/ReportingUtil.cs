@@ -307,9 +307,9 @@ namespace BrareLin.Utils
                     layoutStream.Read(reportFileContent, 0, reportFileContent.Length);
                 }
 
-                // The folder is named after the report Id, so two packages built for the same
-                // report at once share it and delete it from under each other.
-                string tempPath = Path.Combine(Path.GetTempPath(), elranexReport.Id.ToString());
+                // The Guid suffix gives each call a folder of its own, so packages built for the
+                // same report at once neither share the zip nor delete it from under each other.
+                string tempPath = Path.Combine(Path.GetTempPath(), elranexReport.Id.ToString() + "_" + Guid.NewGuid().ToString());
 
                 try {
 
@@ -318,7 +318,7 @@ namespace BrareLin.Utils
 
                     string zipPath = CombineWithinDirectory(tempPath, elranexReport.Name + "_package.zip");
 
-                    // Update mode opens an existing zip if one is there. The zip file is read back
+                    // The folder is new, so Update mode starts an empty zip. The zip file is read back
                     // only after the archive has been disposed, because only then is the central
                     // directory written.
                     using (var archive = System.IO.Compression.ZipFile.Open(zipPath, System.IO.Compression.ZipArchiveMode.Update)){

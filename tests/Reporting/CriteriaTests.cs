@@ -63,8 +63,9 @@ namespace Enterprise.Tests.Reporting
             var filtered = Vendors.AsQueryable().ApplyDashboardFilter(Dashboard("<Filter>[ResourceColor] &gt;= ?minColor</Filter>"), "vendors");
 
             Assert.Equal(new[] { "Berg", "Smith" }, filtered.Cast<Vendor>().Select(v => v.Name));
-            Assert.Null(Vendors.AsQueryable().ApplyDashboardFilter(Dashboard(""), "vendors"));
-            Assert.Null(Vendors.AsQueryable().ApplyDashboardFilter(Dashboard("<Filter>[City] = 'Cork'</Filter>"), "other"));
+            var vendors = Vendors.AsQueryable();
+            Assert.Same(vendors, vendors.ApplyDashboardFilter(Dashboard(""), "vendors"));
+            Assert.Same(vendors, vendors.ApplyDashboardFilter(Dashboard("<Filter>[City] = 'Cork'</Filter>"), "other"));
         }
     }
 }

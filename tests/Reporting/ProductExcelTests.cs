@@ -77,7 +77,8 @@ namespace Enterprise.Tests.Reporting
             var tops = new ProductGroup { Id = Guid.NewGuid(), Name = "Tops", ParentGroup = apparel, Image = image };
             var seasons = new ProductCategory { Id = Guid.NewGuid(), Name = "Seasons" };
             var summer = new ProductCategory { Id = Guid.NewGuid(), Name = "Summer", ParentCategory = seasons };
-            var shirt = new SimpleProduct { Id = Guid.NewGuid(), ProductId = "P-1", Name = "Shirt", SalesPrice = 20, Active = true, Vendor = vendor, Unit = unit, ProductGroup = tops };
+            var overtime = new TimeCategory { Id = Guid.NewGuid(), Name = "Overtime" };
+            var shirt = new SimpleProduct { Id = Guid.NewGuid(), ProductId = "P-1", Name = "Shirt", SalesPrice = 20, Active = true, Vendor = vendor, Unit = unit, ProductGroup = tops, ProjectCategory = overtime };
             var socks = new SimpleProduct { Id = Guid.NewGuid(), ProductId = "P-2", Name = "Socks", Vendor = carrier };
             shirt.Colors.Add(red);
             shirt.Sizes.Add(medium);
@@ -95,6 +96,7 @@ namespace Enterprise.Tests.Reporting
             service.Set<ProductGroup>("ProductGroups").AddRange(new[] { apparel, tops });
             service.Set<ProductCategory>("ProductCategories").AddRange(new[] { seasons, summer });
             service.Set<Product>("Products").AddRange(new[] { shirt, socks });
+            service.Set<TimeCategory>("TimeCategories").Add(overtime);
             return service;
         }
 
@@ -189,13 +191,14 @@ namespace Enterprise.Tests.Reporting
 
         /// <summary>
         /// The exported workbook saved as .xls, with an error cell and empty cells in the product
-        /// row: the converters give defaults, so the product is still created.
+        /// row: the converters give defaults, so the product is still created. A date typed into
+        /// the price list is a date cell, and the service already has the time category.
         /// </summary>
         [Fact]
         public void XlsWorkbookWithErrorAndEmptyCellsIsImported()
         {
             SolleRioDataModel client;
-            Catalog(out client);
+            var catalog = Catalog(out client);
             var file = Path.Combine(folder, "catalog.xlsx");
             ExcelExportingUtil.ExportProducts(file, client, client.Products.ToList());
             IWorkbook source;
@@ -224,16 +227,24 @@ namespace Enterprise.Tests.Reporting
             shirt.GetCell(Header("Blocked")).SetCellErrorValue(FormulaError.DIV0.Code);
             shirt.RemoveCell(shirt.GetCell(Header("SalesPrice")));
             shirt.CreateCell(Header("SKU")).SetCellValue("");
+            var priceLists = xls.GetSheet("PriceList");
+            var validFrom = priceLists.GetRow(1).CreateCell(priceLists.GetRow(0).Cells.First(c => c.StringCellValue == "From").ColumnIndex);
+            validFrom.SetCellValue(new DateTime(2025, 3, 1));
+            validFrom.CellStyle = xls.CreateCellStyle();
+            validFrom.CellStyle.DataFormat = xls.CreateDataFormat().GetFormat("yyyy-mm-dd");
             File.Delete(file);
             using (var stream = File.Create(Path.Combine(folder, "catalog.xls")))
                 xls.Write(stream);
 
             var target = new SolleRioDataService { StorageAccount = StorageAccount };
+            target.Set<TimeCategory>("TimeCategories").AddRange(catalog.Set<TimeCategory>("TimeCategories"));
             ExcelExportingUtil.ImportProducts(Path.Combine(folder, "catalog.xls"), Service(target));
 
             var imported = target.Set<Product>("Products").Single(p => p.ProductId == "P-1");
             Assert.Equal(("Shirt", false, 0m, null), (imported.Name, imported.Blocked, imported.SalesPrice, imported.SKU));
             Assert.Equal("Weaver", imported.Vendor.Name);
+            Assert.Equal(new DateTime(2025, 3, 1), target.Set<PriceList>("PriceLists").Single().From);
+            Assert.Equal("Overtime", ((SimpleProduct)imported).ProjectCategory.Name);
             Assert.Equal(2, target.Set<Product>("Products").Count);
         }
     }

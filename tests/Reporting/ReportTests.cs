@@ -149,6 +149,21 @@ namespace Enterprise.Tests.Reporting
             using (var zip = new ZipArchive(new MemoryStream(stored.GenerateArchivePackage(Client(), "blob2"))))
                 Assert.Equal(database, ReadAll(zip.GetEntry("sqlitedb.db")));
 
+            // A second package for the same report while another is still being built there.
+            var report = Report(SqliteSource);
+            var busy = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), report.Id.ToString())).FullName;
+            File.WriteAllBytes(Path.Combine(busy, report.Name + "_package.zip"), package);
+            try
+            {
+                using (var zip = new ZipArchive(new MemoryStream(ReportingUtil.CreateArchivePackage(report, Client(), "blob1", database, Values))))
+                    Assert.Equal(3, zip.Entries.Count);
+                Assert.Equal(package, File.ReadAllBytes(Path.Combine(busy, report.Name + "_package.zip")));
+            }
+            finally
+            {
+                if (Directory.Exists(busy)) Directory.Delete(busy, true);
+            }
+
             var escaping = Report(SqliteSource);
             escaping.DataSource = new FileContent { FileName = "../../escape.db" };
             Assert.Throws<InvalidOperationException>(() => ReportingUtil.CreateArchivePackage(escaping, Client(), "blob1", database));

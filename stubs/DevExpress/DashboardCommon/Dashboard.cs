@@ -10,9 +10,16 @@ using System.Xml.Linq;
 
 namespace DevExpress.DashboardCommon
 {
-    public class Dashboard
+    public class Dashboard : IDisposable
     {
         public DashboardParameterCollection Parameters { get; } = new DashboardParameterCollection();
+
+        /// <summary>
+        /// The stand-in holds nothing but its parameters, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
 
         public void LoadFromXDocument(XDocument document)
         {

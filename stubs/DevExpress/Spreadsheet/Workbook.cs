@@ -127,7 +127,8 @@ namespace DevExpress.Spreadsheet
 
     /// <summary>
     /// A cell's value as read: TextValue only for text cells, NumericValue only for numbers,
-    /// BooleanValue only for booleans; a formula cell gives its cached result.
+    /// DateTimeValue only for numbers in a date format, BooleanValue only for booleans; a formula
+    /// cell gives its cached result.
     /// </summary>
     public class CellValue
     {
@@ -153,6 +154,10 @@ namespace DevExpress.Spreadsheet
         public double NumericValue => type == CellType.Numeric ? cell.NumericCellValue : 0;
 
         public bool BooleanValue => IsBoolean && cell.BooleanCellValue;
+
+        public bool IsDateTime => type == CellType.Numeric && DateUtil.IsCellDateFormatted(cell);
+
+        public DateTime DateTimeValue => IsDateTime ? DateUtil.GetJavaDate(cell.NumericCellValue) : DateTime.MinValue;
 
         internal object ToColumnValue(Type columnType)
         {
