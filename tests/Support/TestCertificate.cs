@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
 namespace Enterprise.Tests.Support
@@ -15,9 +16,18 @@ namespace Enterprise.Tests.Support
         {
             string dir = Path.Combine(Path.GetTempPath(), "cert-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            Run(dir, "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 7 -subj /CN=localhost -addext subjectAltName=IP:127.0.0.1,DNS:localhost");
-            Run(dir, "pkcs12 -export -out cert.pfx -inkey key.pem -in cert.pem -passout pass:test -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
-            return Path.Combine(dir, "cert.pfx");
+            string pfx = Path.Combine(dir, "cert.pfx");
+            // Mono pads each private part of the key to its full length; a part that is a byte
+            // shorter then starts with a zero, is no longer valid DER for its TLS server, and every
+            // handshake is dropped (about one key in a hundred). Such a key is made again.
+            RSAParameters key;
+            do
+            {
+                Run(dir, "req -x509 -newkey rsa:2048 -nodes -keyout key.pem -out cert.pem -days 7 -subj /CN=localhost -addext subjectAltName=IP:127.0.0.1,DNS:localhost");
+                Run(dir, "pkcs12 -export -out cert.pfx -inkey key.pem -in cert.pem -passout pass:test -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1");
+                key = ((RSA)new X509Certificate2(File.ReadAllBytes(pfx), "test", X509KeyStorageFlags.Exportable).PrivateKey).ExportParameters(true);
+            } while (key.D[0] == 0 || key.DP[0] == 0 || key.DQ[0] == 0 || key.InverseQ[0] == 0);
+            return pfx;
         });
 
         public static string Folder => Path.GetDirectoryName(PfxFile.Value);
