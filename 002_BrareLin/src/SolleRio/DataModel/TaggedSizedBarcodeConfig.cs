@@ -52,7 +52,7 @@ namespace SolleRio.DataModel
                         {
                             // Only the matched segment at the start is cut off; the same text later
                             // in the barcode belongs to other segments.
-                            string temp = new Regex(Regex.Escape(segmentValue)).Replace(barcode, "", 1);
+                            string temp = barcode.Substring(segmentValue.Length);
                             if (barcode != temp)
                             {
                                 barcode = temp;
