@@ -268,8 +268,8 @@ namespace BrareLin.Clients {
         clientCertificate, organizationId, traceCorrelationId, application);
       // Must follow CreateWcfClient: OperationContext.Current here is the scope that call opened
       // for the gateway's channel.
-      var h_org = MessageHeader.CreateHeader("Token", "http://cloud.vendor.example/sollerio", securityToken);
-      OperationContext.Current.OutgoingMessageHeaders.Add(h_org);
+      var h_token = MessageHeader.CreateHeader("Token", "http://cloud.vendor.example/sollerio", securityToken);
+      OperationContext.Current.OutgoingMessageHeaders.Add(h_token);
 
       return gateway;
     }

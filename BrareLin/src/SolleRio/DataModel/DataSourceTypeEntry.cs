@@ -18,9 +18,7 @@ namespace SolleRio.DataModel
         /// </summary>
         public static DataSourceTypeEntry[] DataSourceTypes { get
             {
-                var sequenceTypes = SequenceTypeEntry.SequenceTypes;
-
-                return sequenceTypes;
+                return SequenceTypeEntry.SequenceTypes;
             }
         }
 

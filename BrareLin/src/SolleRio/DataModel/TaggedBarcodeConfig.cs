@@ -42,19 +42,17 @@ namespace SolleRio.DataModel
 
                 pattern.Append(".*");
 
-                var m = Regex.Match(barcode, pattern.ToString())?.Groups;
-                counter = 0;
+                var groups = Regex.Match(barcode, pattern.ToString())?.Groups;
                 foreach (var s in Segments.OrderBy(s => s.Index))
                 {
-                    if (m?.Count > 0)
+                    if (groups?.Count > 0)
                     {
-                        s.Value = m[s.InternalName].Value;
+                        s.Value = groups[s.InternalName].Value;
                     }
                     else
                     {
                         s.Value = string.Empty;
                     }
-                    counter++;
                 }
             }
         }

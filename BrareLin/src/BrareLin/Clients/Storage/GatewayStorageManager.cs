@@ -96,8 +96,7 @@ namespace BrareLin.Clients.Storage
                 LatestActivityTime = gatewayInfo.LatestActivityTime,
             };
 
-            var item = entity;
-            InsertOrReplace(item);
+            InsertOrReplace(entity);
         }
 
         public void UpdateGatewayInfo(GatewayInfoEntity entity)
