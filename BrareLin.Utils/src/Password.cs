@@ -11,7 +11,7 @@ namespace BrareLin.Utils
 
         private const int SaltByteSize = 24;
         private const int HashByteSize = 24;
-        private const int HasingIterationsCount = 10101;
+        private const int HashingIterationsCount = 10101;
 
         public PasswordOptions Options { get; set; }
         #endregion
@@ -54,8 +54,8 @@ namespace BrareLin.Utils
                 for (int i = chars.Count; i < this.Options.RequiredLength
                     || chars.Distinct().Count() < this.Options.RequiredUniqueChars; i++)
                 {
-                    string rcs = randomChars[NextInt(random, randomChars.Length)];
-                    chars.Insert(NextInt(random, chars.Count), rcs[NextInt(random, rcs.Length)]);
+                    string randomCharSet = randomChars[NextInt(random, randomChars.Length)];
+                    chars.Insert(NextInt(random, chars.Count), randomCharSet[NextInt(random, randomCharSet.Length)]);
                 }
 
                 return new string(chars.ToArray());
@@ -88,7 +88,7 @@ namespace BrareLin.Utils
         /// <param name="iterations"></param>
         /// <param name="hashByteSize"></param>
         /// <returns></returns>
-        public static byte[] ComputeHash(string password, byte[] salt, int iterations = 10101, int hashByteSize = 24)
+        public static byte[] ComputeHash(string password, byte[] salt, int iterations = HashingIterationsCount, int hashByteSize = HashByteSize)
         {
             using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(password, salt))
             {
@@ -96,12 +96,12 @@ namespace BrareLin.Utils
                 return pbkdf2.GetBytes(hashByteSize);
             }
         }
-        public static string ComputeHashString(string password, byte[] salt, int iterations = 10101, int hashByteSize = 24)
+        public static string ComputeHashString(string password, byte[] salt, int iterations = HashingIterationsCount, int hashByteSize = HashByteSize)
         {
             byte[] hash = ComputeHash(password, salt, iterations, hashByteSize);
             return Convert.ToBase64String(hash);
         }
-        public static string ComputeHashString(string password, string saltString, int iterations = 10101, int hashByteSize = 24)
+        public static string ComputeHashString(string password, string saltString, int iterations = HashingIterationsCount, int hashByteSize = HashByteSize)
         {
             byte[] salt = Convert.FromBase64String(saltString);
             byte[] hash = ComputeHash(password, salt, iterations, hashByteSize);
@@ -111,7 +111,7 @@ namespace BrareLin.Utils
 
         #region Salt
 
-        public static byte[] GenerateSalt(int saltByteSize = 24)
+        public static byte[] GenerateSalt(int saltByteSize = SaltByteSize)
         {
             using (var provider = new RNGCryptoServiceProvider())
             {
@@ -121,7 +121,7 @@ namespace BrareLin.Utils
             }
         }
 
-        public static string GenerateSaltString(int saltByteSize = 24)
+        public static string GenerateSaltString(int saltByteSize = SaltByteSize)
         {
             var saltByte = GenerateSalt(saltByteSize);
             return Convert.ToBase64String(saltByte);
@@ -134,8 +134,7 @@ namespace BrareLin.Utils
 
         public static string GetSaltString(byte[] salt)
         {
-            string saltString = Convert.ToBase64String(salt);
-            return saltString;
+            return Convert.ToBase64String(salt);
         }
 
         #endregion
@@ -153,7 +152,7 @@ namespace BrareLin.Utils
             byte[] passwordSalt,
             byte[] passwordHash)
         {
-            byte[] hash = ComputeHash(password, passwordSalt, HasingIterationsCount, HashByteSize);
+            byte[] hash = ComputeHash(password, passwordSalt, HashingIterationsCount, HashByteSize);
 
             return AreHashesEqual(hash, passwordHash);
         }

@@ -22,7 +22,7 @@ namespace BrareLin.Utils.ApplicationPooling
         /// </summary>
         private System.Threading.Timer sessionThreadTimer;
         // number of connections were claimed
-        private int releasedApplications;
+        private int claimedApplications;
 
         // Name of the application pool
         public string Name { get; set; }
@@ -91,7 +91,7 @@ namespace BrareLin.Utils.ApplicationPooling
         {
             var claimTime = System.Diagnostics.Stopwatch.StartNew();
             Monitor.Enter(enterClaimLock);
-            while (releasedApplications >= PoolSize)
+            while (claimedApplications >= PoolSize)
             {
                 Monitor.Exit(enterClaimLock);
                 // A signal may be stale or taken by another claim, so the count is checked again
@@ -109,8 +109,8 @@ namespace BrareLin.Utils.ApplicationPooling
             // Counted before the pop. The catch takes the count back so a failed claim does not
             // hold a slot. A slot still free is signalled on, since a Set seen by this claim may
             // have been meant for another waiting one.
-            Interlocked.Increment(ref releasedApplications);
-            if (releasedApplications < PoolSize)
+            Interlocked.Increment(ref claimedApplications);
+            if (claimedApplications < PoolSize)
                 waitHandle.Set();
             Monitor.Exit(enterClaimLock);
             try
@@ -149,7 +149,7 @@ namespace BrareLin.Utils.ApplicationPooling
             catch (Exception ex)
             {
                 System.Diagnostics.Trace.TraceError(string.Format("Error in ConnectionPool.ClaimConnection() (Pool name '{0}'). {1}", Name, ex));
-                Interlocked.Decrement(ref releasedApplications);
+                Interlocked.Decrement(ref claimedApplications);
                 throw;
             }
         }
@@ -168,7 +168,7 @@ namespace BrareLin.Utils.ApplicationPooling
             if (this.pooledApplications.Contains(pooledApplication) == false)
             {
                 this.pooledApplications.Push(pooledApplication);
-                Interlocked.Decrement(ref releasedApplications);
+                Interlocked.Decrement(ref claimedApplications);
                 waitHandle.Set();
             }
             Monitor.Exit(this.pooledApplications);
@@ -211,7 +211,7 @@ namespace BrareLin.Utils.ApplicationPooling
                     System.Diagnostics.Trace.WriteLine(string.Format("ConnectionPool.OnSessionThreadTimer() - Pool name '{0}' - entered", Name));
                     // Only wrappers sitting in the stack are examined. Claimed ones are not
                     // visited.
-                    IEnumerator enmtr = this.pooledApplications.GetEnumerator();
+                    IEnumerator enumerator = this.pooledApplications.GetEnumerator();
                     System.Diagnostics.Trace.WriteLine(string.Format("Object count (Pool name '{0}'): {1}", Name, this.pooledApplications.Count));
 
                     int i = 0;
@@ -220,12 +220,12 @@ namespace BrareLin.Utils.ApplicationPooling
                     TimeSpan pooledConnectionTimeout = new TimeSpan(0, 0, Convert.ToInt32(SessionTimeout_Minutes), 0);
                     System.Diagnostics.Trace.WriteLine(string.Format("Object timeout in minutes (Pool name '{0}'): {1}", Name, pooledConnectionTimeout.TotalMinutes));
 
-                    while (enmtr.MoveNext())
+                    while (enumerator.MoveNext())
                     {
                         // Keeps one failing wrapper from ending the loop for the rest.
                         try
                         {
-                            var pooledApplication = enmtr.Current as PooledApplication<T_APP>;
+                            var pooledApplication = enumerator.Current as PooledApplication<T_APP>;
 
                             System.Diagnostics.Trace.WriteLine(string.Format("Object[{0}] IsLoggedOn: {1} ({2})", i, pooledApplication.IsLoggedOn, pooledApplication.GetHashCode()));
                             

@@ -60,14 +60,14 @@ namespace BrareLin.Utils.Logging
             {
                 // With a prefix, queries are limited to partitions whose key starts with it, so
                 // tables shared by several prefixes return only this manager's entries.
-                string filter2 = CreateStartsWithFilter("PartitionKey", PartionKeyPrefix);
+                string prefixFilter = CreateStartsWithFilter("PartitionKey", PartionKeyPrefix);
                 if (string.IsNullOrEmpty(filter))
                 {
-                    filter = filter2;
+                    filter = prefixFilter;
                 }
                 else
                 {
-                    filter = CombineFilters(filter2, TableOperators.And, filter);
+                    filter = CombineFilters(prefixFilter, TableOperators.And, filter);
                 }
             }
 
@@ -95,14 +95,14 @@ namespace BrareLin.Utils.Logging
 
             if (!string.IsNullOrEmpty(PartionKeyPrefix))
             {
-                string filter2 = CreateStartsWithFilter("PartitionKey", PartionKeyPrefix);
+                string prefixFilter = CreateStartsWithFilter("PartitionKey", PartionKeyPrefix);
                 if (string.IsNullOrEmpty(filter))
                 {
-                    filter = filter2;
+                    filter = prefixFilter;
                 }
                 else
                 {
-                    filter = CombineFilters(filter2, TableOperators.And, filter);
+                    filter = CombineFilters(prefixFilter, TableOperators.And, filter);
                 }
             }
 
@@ -266,7 +266,7 @@ namespace BrareLin.Utils.Logging
 
         public static DateTimeOffset? RowkeyToDateTime(string rowKey)
         {
-            DateTimeOffset? date = null; ;
+            DateTimeOffset? date = null;
             // Throws on a null row key; callers must check first, as GetLog does.
             string[] parsedRowKey = rowKey.Split('_');
             long currentTicks;
