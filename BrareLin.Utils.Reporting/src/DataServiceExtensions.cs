@@ -60,16 +60,16 @@ namespace BrareLin.Utils
                             {
                                 if (!string.IsNullOrEmpty(entry.Filter))
                                 {
-                                    CriteriaOperator op1 = CriteriaOperator.Parse(entry.Filter);
+                                    CriteriaOperator entryCriteria = CriteriaOperator.Parse(entry.Filter);
                                     if (op == null)
                                     {
-                                        op = op1;
+                                        op = entryCriteria;
                                     }
                                     else
                                     {
                                         // Combined with OR: a product is included when it matches
                                         // the filter of any entry in any matched channel.
-                                        op |= op1;
+                                        op |= entryCriteria;
                                     }
                                 }
                             }
@@ -92,7 +92,7 @@ namespace BrareLin.Utils
         /// </summary>
         public static DataServiceQuery<Customer> GetEmployeeSalesChannelCustomers(this SolleRioDataModel dataModel, Employee employee)
         {
-            DataServiceQuery<Customer> products = null;
+            DataServiceQuery<Customer> customers = null;
             if (employee != null)
             {
                 Dictionary<Guid, EmployeeSalesChannel> salesChannels = new Dictionary<Guid, EmployeeSalesChannel>();
@@ -124,14 +124,14 @@ namespace BrareLin.Utils
                             {
                                 if (!string.IsNullOrEmpty(entry.Filter))
                                 {
-                                    CriteriaOperator op1 = CriteriaOperator.Parse(entry.Filter);
+                                    CriteriaOperator entryCriteria = CriteriaOperator.Parse(entry.Filter);
                                     if (op == null)
                                     {
-                                        op = op1;
+                                        op = entryCriteria;
                                     }
                                     else
                                     {
-                                        op |= op1;
+                                        op |= entryCriteria;
                                     }
                                 }
                             }
@@ -139,11 +139,11 @@ namespace BrareLin.Utils
                     }
                     if (op != null)
                     {
-                        products = dataModel.Customers.AppendWhere(new CriteriaToODataExpressionConverter(), op) as DataServiceQuery<Customer>;
+                        customers = dataModel.Customers.AppendWhere(new CriteriaToODataExpressionConverter(), op) as DataServiceQuery<Customer>;
                     }
                 }
             }
-            return products;
+            return customers;
         }
 
         /// <summary>
@@ -181,14 +181,14 @@ namespace BrareLin.Utils
                             {
                                 if (!string.IsNullOrEmpty(entry.Filter))
                                 {
-                                    CriteriaOperator op1 = CriteriaOperator.Parse(entry.Filter);
+                                    CriteriaOperator entryCriteria = CriteriaOperator.Parse(entry.Filter);
                                     if (op == null)
                                     {
-                                        op = op1;
+                                        op = entryCriteria;
                                     }
                                     else
                                     {
-                                        op |= op1;
+                                        op |= entryCriteria;
                                     }
                                 }
                             }
@@ -210,7 +210,7 @@ namespace BrareLin.Utils
         /// </summary>
         public static DataServiceQuery<BusinessRelation> GetEmployeeSalesChannelBusinessRelations(this SolleRioDataModel dataModel, Employee employee)
         {
-            DataServiceQuery<BusinessRelation> products = null;
+            DataServiceQuery<BusinessRelation> businessRelations = null;
             if (employee != null)
             {
                 Dictionary<Guid, EmployeeSalesChannel> salesChannels = new Dictionary<Guid, EmployeeSalesChannel>();
@@ -240,14 +240,14 @@ namespace BrareLin.Utils
                             {
                                 if (!string.IsNullOrEmpty(entry.Filter))
                                 {
-                                    CriteriaOperator op1 = CriteriaOperator.Parse(entry.Filter);
+                                    CriteriaOperator entryCriteria = CriteriaOperator.Parse(entry.Filter);
                                     if (op == null)
                                     {
-                                        op = op1;
+                                        op = entryCriteria;
                                     }
                                     else
                                     {
-                                        op |= op1;
+                                        op |= entryCriteria;
                                     }
                                 }
                             }
@@ -257,11 +257,11 @@ namespace BrareLin.Utils
                     {
                         // Result is a filtered query over BusinessRelations, or null under the
                         // same conditions as the other methods.
-                        products = dataModel.BusinessRelations.AppendWhere(new CriteriaToODataExpressionConverter(), op) as DataServiceQuery<BusinessRelation>;
+                        businessRelations = dataModel.BusinessRelations.AppendWhere(new CriteriaToODataExpressionConverter(), op) as DataServiceQuery<BusinessRelation>;
                     }
                 }
             }
-            return products;
+            return businessRelations;
         }
     }
 }

@@ -427,14 +427,14 @@ namespace BrareLin.Utils
 		/// </summary>
 		public static string ExtractProductGroup(SolleRioDataModel dataService, ProductGroup productGroup, Dictionary<Guid, ProductGroup> productGroups, Dictionary<Guid, ClassicStorageAccountImage> cloudImages)
 		{
-			string codes = "";
+			string path = "";
 			// A null productGroup skips the loop and returns an empty string.
 			for (ProductGroup group = productGroup; group != null; group = group.ParentGroup)
 			{
 				// Prepending builds the path root first. For a leaf C under B under root A, the
 				// walk visits C, B, A and ends with "/A/B/C", where each letter is that group's
 				// Guid.
-				codes = "/" + group.Id.ToString() + codes;
+				path = "/" + group.Id.ToString() + path;
 				if (!productGroups.ContainsKey(group.Id))
 					productGroups.Add(group.Id, group);
 				// The image is loaded before the type test because an unloaded navigation property
@@ -450,7 +450,7 @@ namespace BrareLin.Utils
 				if (group.ParentGroup == null)
 					dataService.LoadProperty(group, "ParentGroup");
 			}
-			return codes;
+			return path;
 		}
 
 		/// <summary>
@@ -463,12 +463,12 @@ namespace BrareLin.Utils
 			// A null or empty collection yields an empty string, not null.
 			if (categories?.Count > 0)
 			{
-				foreach (ProductCategory categoryProductCategory in categories)
+				foreach (ProductCategory assignedCategory in categories)
 				{
 					string path = "";
 					// Same upward walk as for product groups, so categories shared by many
 					// products are added to the dictionary only once.
-					for (ProductCategory category = categoryProductCategory; category != null; category = category.ParentCategory)
+					for (ProductCategory category = assignedCategory; category != null; category = category.ParentCategory)
 					{
 						path = "/" + category.Id.ToString() + path;
 						if (!productCategories.ContainsKey(category.Id))

@@ -52,7 +52,7 @@ namespace BrareLin.Utils {
 				}
 				var blobFullName = row[ "BlobFullName" ] as String;
 				var imageExtension = Path.GetExtension( blobFullName );
-				var imageFileName = id.ToString() + imageExtension;
+				var imageFileName = id + imageExtension;
 				var filePath = Path.Combine( imagesFolderPath, imageFileName );
 				// The trailing separator added in IsInsideFolder keeps a sibling such as
 				// "C:\img2\x.png" from matching the folder "C:\img". An Id that climbs out of the
@@ -208,8 +208,8 @@ namespace BrareLin.Utils {
 				if( imageFolders_Parent_dict.ContainsKey( id ) == false ) {
 					continue;
 				}
-				foreach( var productCategoryRow in imageFolders_Parent_dict[ id ] ) {					
-					Import_ImageFolder( dataService, folder, productCategoryRow, imageFolders_dict, imageFolders_Parent_dict, imageFolders_roots, 
+				foreach( var childFolderRow in imageFolders_Parent_dict[ id ] ) {					
+					Import_ImageFolder( dataService, folder, childFolderRow, imageFolders_dict, imageFolders_Parent_dict, imageFolders_roots, 
 						imageFolders_changedIds, true );
 				}
 			}
@@ -261,8 +261,8 @@ namespace BrareLin.Utils {
 			if( imageFolders_Parent_dict.ContainsKey( id ) == false ) {
 				return;
 			}
-			foreach( var productGroupRow in imageFolders_Parent_dict[ id ] ) {
-				Import_ImageFolder( dataService, folder, productGroupRow, imageFolders_dict, imageFolders_Parent_dict, imageFolders_roots, 
+			foreach( var childFolderRow in imageFolders_Parent_dict[ id ] ) {
+				Import_ImageFolder( dataService, folder, childFolderRow, imageFolders_dict, imageFolders_Parent_dict, imageFolders_roots, 
 					imageFolders_changedIds, true );
 			}
 		}
@@ -476,8 +476,8 @@ namespace BrareLin.Utils {
 			Dictionary<String,DataRow> productCategories_dict,
 			Dictionary<string,List<DataRow>> productCategories_Parent_dict,
 			List<DataRow> productCategories_roots ) {
-			var productGroupsTable = ReadWorksheet( workbook, "ProductCategory", new String[] { "Id", "ParentCategory", "Image" } );
-			foreach( DataRow row in productGroupsTable.Rows ) {
+			var productCategoriesTable = ReadWorksheet( workbook, "ProductCategory", new String[] { "Id", "ParentCategory", "Image" } );
+			foreach( DataRow row in productCategoriesTable.Rows ) {
 				var id = row[ "Id" ] as String;
 				if( String.IsNullOrEmpty( id ) ) {
 					continue;
@@ -487,14 +487,14 @@ namespace BrareLin.Utils {
 					productCategories_dict.Add( id, row );
 				}
 
-				var parentGroupId = row[ "ParentCategory" ] as String;
-				if( String.IsNullOrEmpty( parentGroupId ) ) {
+				var parentCategoryId = row[ "ParentCategory" ] as String;
+				if( String.IsNullOrEmpty( parentCategoryId ) ) {
 					productCategories_roots.Add( row );
 				} else {
-					if( productCategories_Parent_dict.ContainsKey( parentGroupId ) == false ) {
-						productCategories_Parent_dict.Add( parentGroupId, new List<DataRow>() );
+					if( productCategories_Parent_dict.ContainsKey( parentCategoryId ) == false ) {
+						productCategories_Parent_dict.Add( parentCategoryId, new List<DataRow>() );
 					}
-					productCategories_Parent_dict[ parentGroupId ].Add( row );
+					productCategories_Parent_dict[ parentCategoryId ].Add( row );
 				}
 			}
 		}

@@ -41,7 +41,7 @@ namespace BrareLin.Utils
         /// </summary>
         public static void ImportProducts(string fileName, SolleRioDataModel dataService, Action<int, int, string> beforeExport = null, Action<string> onError = null)
         {
-            var inport_lists = new Import_Lists();
+            var importLists = new Import_Lists();
             // The storage account is fetched before anything is imported and is only used later by
             // the image import.
             var storageAccountInfo = dataService.GetStorageAccount();
@@ -71,28 +71,28 @@ namespace BrareLin.Utils
             // The step stays 0 for all reference-data stages; only the product loop advances it,
             // up to the number of product rows.
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Colors");
-            inport_lists.colors_changedIds = Import_Colors(dataService, workbook);
+            importLists.colors_changedIds = Import_Colors(dataService, workbook);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Sizes");
-            inport_lists.sizes_changedIds = Import_Sizes(dataService, workbook);
+            importLists.sizes_changedIds = Import_Sizes(dataService, workbook);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Configs");
-            inport_lists.configs_changedIds = Import_Configs(dataService, workbook);
+            importLists.configs_changedIds = Import_Configs(dataService, workbook);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Currencies");
             Dictionary<string, Guid> currencies_changedIds = Import_Currencies(dataService, workbook);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Units");
-            inport_lists.units_changedIds = Import_Unit(dataService, workbook);
+            importLists.units_changedIds = Import_Unit(dataService, workbook);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Barcode types");
-            inport_lists.barcodeTypes_changedIds = Import_BarcodeTypes(dataService, workbook);                                  
+            importLists.barcodeTypes_changedIds = Import_BarcodeTypes(dataService, workbook);                                  
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Payroll categories");
             Import_PayrollCategories(dataService, workbook);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Discount groups");
-            inport_lists.discountGroups_changedIds = Import_DiscountGroups(dataService, workbook);
+            importLists.discountGroups_changedIds = Import_DiscountGroups(dataService, workbook);
             // Saving after the discount groups makes the reference data created so far exist in
             // the service before price lists and vendors are imported.
             dataService.SaveChanges();
@@ -107,10 +107,10 @@ namespace BrareLin.Utils
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Vendors");
             // Vendors and shipment vendors both need the currency and price list id maps, so
             // currencies and price lists have to be imported before this step.
-            inport_lists.vendors_changedIds = Import_Vendors(dataService, workbook, currencies_changedIds, priceLists_changedIds);
+            importLists.vendors_changedIds = Import_Vendors(dataService, workbook, currencies_changedIds, priceLists_changedIds);
             // Shipment vendors get no map of their own. The product loop finds them through
             // vendors_changedIds, so their sheet keys are added to that map.
-            foreach (var shipmentVendor in Import_ShipmentVendors(dataService, workbook, currencies_changedIds, priceLists_changedIds)) inport_lists.vendors_changedIds[shipmentVendor.Key] = shipmentVendor.Value;
+            foreach (var shipmentVendor in Import_ShipmentVendors(dataService, workbook, currencies_changedIds, priceLists_changedIds)) importLists.vendors_changedIds[shipmentVendor.Key] = shipmentVendor.Value;
             dataService.SaveChanges();
 
             // Unit conversions and barcodes are only read into lookups keyed by sheet id here;
@@ -125,15 +125,15 @@ namespace BrareLin.Utils
             // Image files are read from a folder beside the workbook named after it, so
             // "C:\data\cat.xlsx" uses "C:\data\cat_Images".
             var images_folder = Path.Combine(Path.GetDirectoryName(fileName), Path.GetFileNameWithoutExtension(fileName) + "_Images");
-            inport_lists.images_changedIds = Import_Images(dataService, storageAccountInfo, workbook, images_folder);
+            importLists.images_changedIds = Import_Images(dataService, storageAccountInfo, workbook, images_folder);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Product groups");
             // Groups and categories take the image id map, so images have to be imported before
             // them.
-            inport_lists.productGroups_changedIds = Import_ProductGroups(dataService, workbook, inport_lists.images_changedIds);
+            importLists.productGroups_changedIds = Import_ProductGroups(dataService, workbook, importLists.images_changedIds);
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Product categories");
-            inport_lists.productCategories_changedIds = Import_ProductCategories(dataService, workbook, inport_lists.images_changedIds);            
+            importLists.productCategories_changedIds = Import_ProductCategories(dataService, workbook, importLists.images_changedIds);            
 
             if (beforeExport != null) beforeExport(step, dtp_count, "Importing Products");
             Dictionary<string, Guid> productIds = new Dictionary<string, Guid>();
@@ -142,11 +142,11 @@ namespace BrareLin.Utils
 
                 step++;
 
-                var productNumber1 = rowP["ProductId"] as string;
-                var productId1 = rowP["Id"] as string;
+                var productNumber = rowP["ProductId"] as string;
+                var productId = rowP["Id"] as string;
                 // A product whose ProductId already exists is left as it is: none of its fields or
                 // links are updated, only its Id is recorded in productIds.
-                var simple_p = dataService.Products.OfType<SimpleProduct>().FirstOrDefault(c => c.ProductId == productNumber1);
+                var simple_p = dataService.Products.OfType<SimpleProduct>().FirstOrDefault(c => c.ProductId == productNumber);
 
                 if (simple_p  == null)
                 {
@@ -189,12 +189,12 @@ namespace BrareLin.Utils
                     {
                         // Keys not found in the imported colour map are skipped without any
                         // message, as are lookups that throw; the error only goes to the trace.
-                        if (!string.IsNullOrEmpty(colors[index]) && inport_lists.colors_changedIds.ContainsKey(colors[index]))
+                        if (!string.IsNullOrEmpty(colors[index]) && importLists.colors_changedIds.ContainsKey(colors[index]))
                         {
                             ColorDimension cd = null;
                             try
                             {
-                                cd = dataService.ProductDimensions.OfType<ColorDimension>().FirstOrDefault(c => c.Id == inport_lists.colors_changedIds[colors[index]]);
+                                cd = dataService.ProductDimensions.OfType<ColorDimension>().FirstOrDefault(c => c.Id == importLists.colors_changedIds[colors[index]]);
                             }
                             catch (Exception ex)
                             {
@@ -210,12 +210,12 @@ namespace BrareLin.Utils
                     var sizes = (rowP["Sizes"] as string)?.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int index = 0; index < sizes?.Length; index++)
                     {
-                        if (!string.IsNullOrEmpty(sizes[index]) && inport_lists.sizes_changedIds.ContainsKey(sizes[index]))
+                        if (!string.IsNullOrEmpty(sizes[index]) && importLists.sizes_changedIds.ContainsKey(sizes[index]))
                         {
                             SizeDimension sd = null;
                             try
                             {
-                                sd = dataService.ProductDimensions.OfType<SizeDimension>().FirstOrDefault(c => c.Id == inport_lists.sizes_changedIds[sizes[index]]);
+                                sd = dataService.ProductDimensions.OfType<SizeDimension>().FirstOrDefault(c => c.Id == importLists.sizes_changedIds[sizes[index]]);
                             }
                             catch (Exception ex)
                             {
@@ -231,12 +231,12 @@ namespace BrareLin.Utils
                     var configs = (rowP["Configs"] as string)?.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int index = 0; index < configs?.Length; index++)
                     {
-                        if (!string.IsNullOrEmpty(configs[index]) && inport_lists.configs_changedIds.ContainsKey(configs[index]))
+                        if (!string.IsNullOrEmpty(configs[index]) && importLists.configs_changedIds.ContainsKey(configs[index]))
                         {
                             ConfigDimension cfd = null;
                             try
                             {
-                                cfd = dataService.ProductDimensions.OfType<ConfigDimension>().FirstOrDefault(c => c.Id == inport_lists.configs_changedIds[configs[index]]);
+                                cfd = dataService.ProductDimensions.OfType<ConfigDimension>().FirstOrDefault(c => c.Id == importLists.configs_changedIds[configs[index]]);
                             }
                             catch (Exception ex)
                             {
@@ -267,11 +267,11 @@ namespace BrareLin.Utils
                             dataService.AddLink(simple_p, "Barcodes", barcode);
 
                             var barcodeTypeId = barcodeRow["BarcodeType"] as string;
-                            if (!string.IsNullOrEmpty(barcodeTypeId) && inport_lists.barcodeTypes_changedIds.ContainsKey(barcodeTypeId))
+                            if (!string.IsNullOrEmpty(barcodeTypeId) && importLists.barcodeTypes_changedIds.ContainsKey(barcodeTypeId))
                             {
                                 try
                                 {
-                                    barcode.BarcodeType = dataService.BarcodeTypes.Where(bt => bt.Id == inport_lists.barcodeTypes_changedIds[barcodeTypeId]).FirstOrDefault();
+                                    barcode.BarcodeType = dataService.BarcodeTypes.Where(bt => bt.Id == importLists.barcodeTypes_changedIds[barcodeTypeId]).FirstOrDefault();
                                 }
                                 catch (Exception ex)
                                 {
@@ -286,11 +286,11 @@ namespace BrareLin.Utils
                     }                    
 
                     var discountGroupId = rowP["DiscountGroup"] as string;
-                    if (!string.IsNullOrEmpty(discountGroupId) && inport_lists.discountGroups_changedIds.ContainsKey(discountGroupId))
+                    if (!string.IsNullOrEmpty(discountGroupId) && importLists.discountGroups_changedIds.ContainsKey(discountGroupId))
                     {
                         try
                         {
-                            simple_p.DiscountGroup = dataService.DiscountGroups.Where(d => d.Id == inport_lists.discountGroups_changedIds[discountGroupId]).FirstOrDefault();
+                            simple_p.DiscountGroup = dataService.DiscountGroups.Where(d => d.Id == importLists.discountGroups_changedIds[discountGroupId]).FirstOrDefault();
                         }
                         catch (Exception ex)
                         {
@@ -323,11 +323,11 @@ namespace BrareLin.Utils
                     }
 
                     var unitId = rowP["Unit"] as string;
-                    if (!string.IsNullOrEmpty(unitId) && inport_lists.units_changedIds.ContainsKey(unitId))
+                    if (!string.IsNullOrEmpty(unitId) && importLists.units_changedIds.ContainsKey(unitId))
                     {
                         try
                         {
-                            simple_p.Unit = dataService.Units.Where(d => d.Id == inport_lists.units_changedIds[unitId]).FirstOrDefault();
+                            simple_p.Unit = dataService.Units.Where(d => d.Id == importLists.units_changedIds[unitId]).FirstOrDefault();
                         }
                         catch (Exception ex)
                         {
@@ -356,11 +356,11 @@ namespace BrareLin.Utils
                             dataService.AddLink(simple_p, "UnitConversions", unitConversion);
 
                             var unit_Id = unitConversionRow["Unit"] as string;
-                            if (!string.IsNullOrEmpty(unit_Id) && inport_lists.units_changedIds.ContainsKey(unit_Id))
+                            if (!string.IsNullOrEmpty(unit_Id) && importLists.units_changedIds.ContainsKey(unit_Id))
                             {
                                 try
                                 {
-                                    unitConversion.Unit = dataService.Units.Where(u => u.Id == inport_lists.units_changedIds[unit_Id]).FirstOrDefault();
+                                    unitConversion.Unit = dataService.Units.Where(u => u.Id == importLists.units_changedIds[unit_Id]).FirstOrDefault();
                                 }
                                 catch (Exception ex)
                                 {
@@ -381,11 +381,11 @@ namespace BrareLin.Utils
                     // no vendor.
                     if (!string.IsNullOrEmpty(shipmentVendorId))
                     {
-                        if (inport_lists.vendors_changedIds.ContainsKey(shipmentVendorId))
+                        if (importLists.vendors_changedIds.ContainsKey(shipmentVendorId))
                         {
                             try
                             {
-                                simple_p.Vendor = dataService.Vendors.OfType<ShipmentVendor>().Where(d => d.Id == inport_lists.vendors_changedIds[shipmentVendorId]).FirstOrDefault();
+                                simple_p.Vendor = dataService.Vendors.OfType<ShipmentVendor>().Where(d => d.Id == importLists.vendors_changedIds[shipmentVendorId]).FirstOrDefault();
                             }
                             catch (Exception ex)
                             {
@@ -396,11 +396,11 @@ namespace BrareLin.Utils
                                 dataService.SetLink(simple_p, "Vendor", simple_p.Vendor);
                             }
                         }
-                    } else if (!string.IsNullOrEmpty(vendorId) && inport_lists.vendors_changedIds.ContainsKey(vendorId))
+                    } else if (!string.IsNullOrEmpty(vendorId) && importLists.vendors_changedIds.ContainsKey(vendorId))
                     {                        
                         try
                         {
-                            simple_p.Vendor = dataService.Vendors.Where(d => d.Id == inport_lists.vendors_changedIds[vendorId]).FirstOrDefault();
+                            simple_p.Vendor = dataService.Vendors.Where(d => d.Id == importLists.vendors_changedIds[vendorId]).FirstOrDefault();
                         }
                         catch (Exception ex)
                         {
@@ -415,12 +415,12 @@ namespace BrareLin.Utils
                     // Only the last segment of a slash-separated group path is used as the key, so
                     // "Food/Drinks/Juice" looks up "Juice". Two groups with the same leaf name
                     // under different parents share one key.
-                    var product_groups = (rowP["ProductGroup"] as string)?.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
-                    if (!string.IsNullOrEmpty(product_groups) && inport_lists.productGroups_changedIds.ContainsKey(product_groups))
+                    var productGroupKey = (rowP["ProductGroup"] as string)?.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
+                    if (!string.IsNullOrEmpty(productGroupKey) && importLists.productGroups_changedIds.ContainsKey(productGroupKey))
                     {
                         try
                         {
-                            simple_p.ProductGroup = dataService.ProductGroups.Where(d => d.Id == inport_lists.productGroups_changedIds[product_groups]).FirstOrDefault();
+                            simple_p.ProductGroup = dataService.ProductGroups.Where(d => d.Id == importLists.productGroups_changedIds[productGroupKey]).FirstOrDefault();
                         }
                         catch (Exception ex)
                         {
@@ -433,12 +433,12 @@ namespace BrareLin.Utils
                     }
 
                     var imageId = rowP["Image"] as string;
-                    if (!string.IsNullOrEmpty(imageId) && inport_lists.images_changedIds.ContainsKey(imageId))
+                    if (!string.IsNullOrEmpty(imageId) && importLists.images_changedIds.ContainsKey(imageId))
                     {
                         ClassicStorageAccountImage image = null;
                         try
                         {
-                            image = dataService.Images.OfType<ClassicStorageAccountImage>().Where(d => d.Id == inport_lists.images_changedIds[imageId]).FirstOrDefault();
+                            image = dataService.Images.OfType<ClassicStorageAccountImage>().Where(d => d.Id == importLists.images_changedIds[imageId]).FirstOrDefault();
                         }
                         catch (Exception ex)
                         {
@@ -458,12 +458,12 @@ namespace BrareLin.Utils
                     var images = (rowP["Images"] as string)?.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int index = 0; index < images?.Length; index++)
                     {
-                        if (!string.IsNullOrEmpty(images[index]) && inport_lists.images_changedIds.ContainsKey(images[index]))
+                        if (!string.IsNullOrEmpty(images[index]) && importLists.images_changedIds.ContainsKey(images[index]))
                         {
                             ClassicStorageAccountImage image = null;
                             try
                             {
-                                image = dataService.Images.OfType<ClassicStorageAccountImage>().Where(d => d.Id == inport_lists.images_changedIds[images[index]]).FirstOrDefault();
+                                image = dataService.Images.OfType<ClassicStorageAccountImage>().Where(d => d.Id == importLists.images_changedIds[images[index]]).FirstOrDefault();
                             }
                             catch (Exception ex)
                             {
@@ -494,9 +494,9 @@ namespace BrareLin.Utils
 
                 // The first row with a given Id wins, and later rows with the same Id are ignored.
                 // A row with an empty Id cell is not recorded.
-                if (!string.IsNullOrEmpty(productId1) && !productIds.ContainsKey(productId1))
+                if (!string.IsNullOrEmpty(productId) && !productIds.ContainsKey(productId))
                 {
-                    productIds.Add(productId1, simple_p.Id);
+                    productIds.Add(productId, simple_p.Id);
                 }
             }
 
@@ -504,12 +504,11 @@ namespace BrareLin.Utils
             // related product listed in an earlier row can point at a product from a later row.
             foreach (DataRow rowP in dtp.Rows)
             {
-                var productNumber1 = rowP["ProductId"] as string;
-                var productId1 = rowP["Id"] as string;
+                var productNumber = rowP["ProductId"] as string;
                 // Expand loads the product's existing RelatedProducts so the check below can skip
                 // links that are already present; without it the collection would be empty here
                 // and a link could be added twice.
-                var simple_p = dataService.Products.Expand("RelatedProducts").OfType<SimpleProduct>().FirstOrDefault(c => c.ProductId == productNumber1);
+                var simple_p = dataService.Products.Expand("RelatedProducts").OfType<SimpleProduct>().FirstOrDefault(c => c.ProductId == productNumber);
 
                 if (simple_p != null)
                 {

@@ -264,43 +264,43 @@ namespace BrareLin.Utils
 		/// </summary>
 		private static Dictionary<string, Guid> Import_DiscountGroups(SolleRioDataModel dataService, Workbook workbook)
 		{
-			Dictionary<string, Guid> idGroups_changedIds = new Dictionary<string, Guid>();
+			Dictionary<string, Guid> discountGroups_changedIds = new Dictionary<string, Guid>();
 
-			System.Data.DataTable idGroups_table = ReadWorksheet(workbook: workbook, worksheetName: "DiscountGroup"
+			System.Data.DataTable discountGroups_table = ReadWorksheet(workbook: workbook, worksheetName: "DiscountGroup"
 				, identifierFields: new string[] { "Id" }
 			);
-			foreach (System.Data.DataRow idGroupRow in idGroups_table.Rows)
+			foreach (System.Data.DataRow discountGroupRow in discountGroups_table.Rows)
 			{
-				string code = idGroupRow["Code"] as string;
-				string idGroups_id = idGroupRow["Id"] as string;
+				string code = discountGroupRow["Code"] as string;
+				string discountGroups_id = discountGroupRow["Id"] as string;
 
 				DiscountGroup discountGroup = dataService.DiscountGroups.Where(c => c.Code == code).FirstOrDefault();
 				if (discountGroup == null)
 				{
 					discountGroup = new DiscountGroup();
 
-					discountGroup.Name = idGroupRow["Name"] as string;
+					discountGroup.Name = discountGroupRow["Name"] as string;
 					discountGroup.Code = code;
-					discountGroup.DiscountGroupId = idGroupRow["DiscountGroupId"] as string;
+					discountGroup.DiscountGroupId = discountGroupRow["DiscountGroupId"] as string;
 
 					dataService.AddToDiscountGroups(discountGroup);
 					dataService.SaveChanges();
 				}
 
-				if (!idGroups_changedIds.ContainsKey(idGroups_id))
+				if (!discountGroups_changedIds.ContainsKey(discountGroups_id))
 				{
-					idGroups_changedIds.Add(idGroups_id, discountGroup.Id);
+					discountGroups_changedIds.Add(discountGroups_id, discountGroup.Id);
 				}
 			}
 
-			return idGroups_changedIds;
+			return discountGroups_changedIds;
 		}
 
 		/// <summary>
 		/// Creates missing product catalogs, matched by Name, and links their image via the id map
 		/// from the image import, which must therefore run first.
 		/// </summary>
-		private static Dictionary<string, Guid> Import_ProuctCatalogs(SolleRioDataModel dataService, Workbook workbook, Dictionary<string, Guid> images_changedIds)
+		private static Dictionary<string, Guid> Import_ProductCatalogs(SolleRioDataModel dataService, Workbook workbook, Dictionary<string, Guid> images_changedIds)
 		{
 			Dictionary<string, Guid> changedIds = new Dictionary<string, Guid>();
 

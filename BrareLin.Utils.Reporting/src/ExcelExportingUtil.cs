@@ -108,7 +108,7 @@ namespace BrareLin.Utils
                                 AddCell(row, simpleProduct.Description);
                                 // The enum is written as its underlying integer, carried as a
                                 // decimal. An enum value of 2 becomes the number 2.
-                                AddCell(row, decimal.Parse(((int)simpleProduct.ItemTypeEnum).ToString()));
+                                AddCell(row, decimal.Parse(simpleProduct.ItemTypeEnum.ToString()));
                                 AddCell(row, simpleProduct.Blocked);
                                 AddCell(row, simpleProduct.Active);
                                 AddCell(row, simpleProduct.SalesPrice);
@@ -567,8 +567,8 @@ namespace BrareLin.Utils
                             AddCell(row, timeCategory.Value.Name);
                             // Both enums are written as their integer values, in the same way as
                             // the item type.
-                            AddCell(row, decimal.Parse(((int)timeCategory.Value.RegistrationTypeEnum).ToString()));
-                            AddCell(row, decimal.Parse(((int)timeCategory.Value.RoundingEnum).ToString()));
+                            AddCell(row, decimal.Parse(timeCategory.Value.RegistrationTypeEnum.ToString()));
+                            AddCell(row, decimal.Parse(timeCategory.Value.RoundingEnum.ToString()));
                             AddCell(row, timeCategory.Value.MaxHoursPerDay);
                             AddCell(row, timeCategory.Value.MaxHoursEnabled);
                             AddCell(row, timeCategory.Value.Active);
@@ -650,7 +650,7 @@ namespace BrareLin.Utils
                             AddCell(row, timeSplitRule.Value.Id);
                             AddCell(row, timeSplitRule.Value.RuleId);
                             AddCell(row, timeSplitRule.Value.Name);
-                            AddCell(row, decimal.Parse(((int)timeSplitRule.Value.DayOfWeekEnum).ToString()));
+                            AddCell(row, decimal.Parse(timeSplitRule.Value.DayOfWeekEnum.ToString()));
                             AddCell(row, timeSplitRule.Value.OverrideCategory?.Id);
                             AddCell(row, timeSplitRule.Value.StandardTime);
                             // The start and stop times are written as raw TimeSpan ticks of 100 ns
@@ -671,14 +671,14 @@ namespace BrareLin.Utils
                 {
                     // The loop variable name is reused from the time categories loop, but it
                     // iterates barcode types.
-                    foreach (var timeCategory in barcodeTypes)
+                    foreach (var barcodeType in barcodeTypes)
                     {
                         using (var row = bt_Sheet.CreateRow())
                         {
-                            AddCell(row, timeCategory.Value.Id);
-                            AddCell(row, timeCategory.Value.BarcodeTypeId);
-                            AddCell(row, timeCategory.Value.Name);
-                            AddCell(row, timeCategory.Value.Code);
+                            AddCell(row, barcodeType.Value.Id);
+                            AddCell(row, barcodeType.Value.BarcodeTypeId);
+                            AddCell(row, barcodeType.Value.Name);
+                            AddCell(row, barcodeType.Value.Code);
                         }
                     }
                 }
@@ -785,7 +785,7 @@ namespace BrareLin.Utils
                             AddCell(row, vendor.Value.VatNumber);
                             AddCell(row, vendor.Value.Phone);
                             AddCell(row, vendor.Value.Email);
-                            AddCell(row, decimal.Parse(((int)vendor.Value.ResourceColor).ToString()));
+                            AddCell(row, decimal.Parse(vendor.Value.ResourceColor.ToString()));
                             AddCell(row, vendor.Value.Street);
                             AddCell(row, vendor.Value.ZipCode);
                             AddCell(row, vendor.Value.City);
@@ -814,7 +814,7 @@ namespace BrareLin.Utils
                             AddCell(row, vendor.Value.VatNumber);
                             AddCell(row, vendor.Value.Phone);
                             AddCell(row, vendor.Value.Email);
-                            AddCell(row, decimal.Parse(((int)vendor.Value.ResourceColor).ToString()));
+                            AddCell(row, decimal.Parse(vendor.Value.ResourceColor.ToString()));
                             AddCell(row, vendor.Value.Street);
                             AddCell(row, vendor.Value.ZipCode);
                             AddCell(row, vendor.Value.City);
@@ -840,7 +840,7 @@ namespace BrareLin.Utils
                             AddCell(row, priceList.Value.PricelistId);
                             AddCell(row, priceList.Value.Name);
                             AddCell(row, priceList.Value.Description);
-                            AddCell(row, decimal.Parse(((int)priceList.Value.TypeEnum).ToString()));
+                            AddCell(row, decimal.Parse(priceList.Value.TypeEnum.ToString()));
                             AddCell(row, priceList.Value.Active);
                             // The To column comes before From, and readers of this sheet depend on
                             // that order.
@@ -877,7 +877,7 @@ namespace BrareLin.Utils
                             AddCell(row, priceListLine.Value.LineId);
                             AddCell(row, priceListLine.Value.Name);
                             AddCell(row, priceListLine.Value.Description);
-                            AddCell(row, decimal.Parse(((int)priceListLine.Value.TypeEnum).ToString()));
+                            AddCell(row, decimal.Parse(priceListLine.Value.TypeEnum.ToString()));
                             AddCell(row, priceListLine.Value.ItemRelationId);
                             AddCell(row, priceListLine.Value.DB);
                             AddCell(row, priceListLine.Value.PriceDiscount);

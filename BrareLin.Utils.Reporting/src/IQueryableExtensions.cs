@@ -27,31 +27,30 @@ namespace BrareLin.Utils
                     OperandValue[] values;
                     // The first parse keeps the named parameters ("?name") so each slot can be matched
                     // to a dashboard parameter.
-                    var op = CriteriaOperator.Parse(filter, out values);
+                    CriteriaOperator.Parse(filter, out values);
                     var pattern = "\\?(\\w*)";
                     // Named parameters become anonymous "?" slots, so the second parse yields plain
                     // values that can be assigned in order.
                     filter = Regex.Replace(filter, pattern, "?");
-                    OperandValue[] values1;
-                    var op1 = CriteriaOperator.Parse(filter, out values1);
+                    OperandValue[] slotValues;
+                    var criteria = CriteriaOperator.Parse(filter, out slotValues);
                     //параметры заполняются значениями параметров из документа
-                    if (dashboard.Parameters?.Count > 0 && values1 != null && values1.Length > 0 && values != null && values.Length > 0 && values1.Length == values.Length)
+                    if (dashboard.Parameters?.Count > 0 && slotValues != null && slotValues.Length > 0 && values != null && values.Length > 0 && slotValues.Length == values.Length)
                     {
-                        for (var i = 0; i < values1.Length; i++)
+                        for (var i = 0; i < slotValues.Length; i++)
                         {
                             if (values[i] is OperandParameter)
                             {
                                 var parameterName = ((OperandParameter)values[i]).ParameterName;
-                                var parammeter = dashboard.Parameters.Where(p => p.Name == parameterName).FirstOrDefault();
-                                if (parammeter != null)
-                                    values1[i].Value = parammeter.Value;
+                                var parameter = dashboard.Parameters.Where(p => p.Name == parameterName).FirstOrDefault();
+                                if (parameter != null)
+                                    slotValues[i].Value = parameter.Value;
                             }
                         }
                     }
 
                     var converter = new CriteriaToExpressionConverter();
-                    var dataRes = data.AppendWhere(converter, op1);
-                    return dataRes;
+                    return data.AppendWhere(converter, criteria);
                 }
                 // Without a filter for this data source the query is returned unfiltered.
                 return data;

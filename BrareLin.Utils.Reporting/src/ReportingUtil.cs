@@ -100,7 +100,6 @@ namespace BrareLin.Utils
 
                         if (datasource != null)
                         {
-                            var connectionParameters = ((SQLiteConnectionParameters)datasource.ConnectionParameters);
                             // The file name comes from report data, so it is checked to stay
                             // inside the temp folder. When no name is stored, a new Guid is used.
                             dataFileName = CombineWithinDirectory(dataFolderDirectory.FullName, !string.IsNullOrEmpty(elranexReport.DataSource?.FileName) ? elranexReport.DataSource.FileName : Guid.NewGuid().ToString() + ".db");
@@ -145,7 +144,6 @@ namespace BrareLin.Utils
                     // way are hidden so no prompt appears. With neither, the layout defaults stay.
                     if (xtraReport.Parameters?.Count > 0)
                     {
-                        int index = 0;
                         foreach (Parameter paramItem in xtraReport.Parameters)
                         {
                             string paramName = paramItem.Name;
@@ -158,8 +156,6 @@ namespace BrareLin.Utils
                                 paramItem.Value = AnalyzerUtil.GetReportParameterExpressionValue(paramName, elranexReport, entityObject);
                                 paramItem.Visible = false;
                             }
-
-                            index++;
                         }
                     }
 
@@ -252,7 +248,7 @@ namespace BrareLin.Utils
             byte[] sqliteDataSourceContent,
             Func<string, object> parameterValueFunc = null)
         {
-            byte[] @returnValue = null;
+            byte[] returnValue = null;
 
             if (sqliteDataSourceContent == null && elranexReport.DataSource?.Content?.Length > 0)
             {
@@ -283,7 +279,6 @@ namespace BrareLin.Utils
                 // values as the PDF only when the PDF also used this function.
                 if (xtraReport.Parameters?.Count > 0)
                 {
-                    int index = 0;
                     foreach (Parameter paramItem in xtraReport.Parameters)
                     {
                         string paramName = paramItem.Name;
@@ -293,8 +288,6 @@ namespace BrareLin.Utils
                             paramItem.Value = parameterValueFunc(paramName);
                             paramItem.Visible = false;
                         }
-
-                        index++;
                     }
                 }
 
@@ -338,7 +331,7 @@ namespace BrareLin.Utils
                         }
                     }
 
-                    @returnValue = File.ReadAllBytes(zipPath);
+                    returnValue = File.ReadAllBytes(zipPath);
 
                 }
                 catch (Exception exc)
@@ -359,7 +352,7 @@ namespace BrareLin.Utils
 
             }
 
-            return @returnValue;
+            return returnValue;
         }
 
 
